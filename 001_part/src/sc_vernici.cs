@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds a paint material list set in the inspector; no behaviour.
+/// </summary>
+public class sc_vernici : MonoBehaviour {
+	
+	public Material[] vernici;
+
+}
