@@ -221,7 +221,7 @@ public class sc_mainframe_taptre : MonoBehaviour
     {
         // Pauses the game by parking the current state in statoAllaRipartenza and idling in state
         // 0. If already paused it does nothing, so the saved state is never overwritten with 0.
-        if(stateMachine.GetComponent<sc_state_machine_taptre>().stato != 110 && stato != 0)
+        if(stateMachine.GetComponent<sc_state_machine>().stato != 20 && stato != 0)
         {
             statoAllaRipartenza = stato;
             stato = 0;
@@ -232,7 +232,7 @@ public class sc_mainframe_taptre : MonoBehaviour
     {
         timeScaleCheck = Time.timeScale;
         // Resumes from the saved state once the state machine is back in play state 110.
-        if(stateMachine.GetComponent<sc_state_machine_taptre>().stato == 110 && stato == 0)
+        if(stateMachine.GetComponent<sc_state_machine>().stato == 20 && stato == 0)
         {
             stato = statoAllaRipartenza;
         }
@@ -769,7 +769,7 @@ public class sc_mainframe_taptre : MonoBehaviour
         {
             // When the direction timer expires and the sequence is unfinished, the creatures get
             // new targets. Otherwise the loop returns to the life check and keeps moving.
-            if (timer < Time.time && !cliccatoTre && stateMachine.GetComponent<sc_state_machine_taptre>().stato == 110)
+            if (timer < Time.time && !cliccatoTre && stateMachine.GetComponent<sc_state_machine>().stato == 20)
             {
                 Timer();
                 stato = 70;
@@ -786,7 +786,7 @@ public class sc_mainframe_taptre : MonoBehaviour
             puntiFinali.GetComponent<TextMesh>().text = puntiTot.ToString();
             // The state machine is told the game is over. The main loop idles with a full reset
             // queued for when play resumes.
-            stateMachine.GetComponent<sc_state_machine_taptre>().stato = 400;
+            stateMachine.GetComponent<sc_state_machine>().stato = 40;
             FuoriDallePalle();
             statoAllaRipartenza = 10;
             stato = 0;
@@ -814,7 +814,7 @@ public class sc_mainframe_taptre : MonoBehaviour
             puntiS.text = "* " + puntiRampa.ToString();
         }
 
-        if (stateMachine.GetComponent<sc_state_machine_taptre>().stato == 110)
+        if (stateMachine.GetComponent<sc_state_machine>().stato == 20)
         {
             if (stato > 30)
             {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class sc_button_manager_old : MonoBehaviour {
+public class sc_button_manager : MonoBehaviour {
 	public GameObject[] buttons;
 	public GameObject menuPannello;
 	public Camera cam;
@@ -11,6 +11,7 @@ public class sc_button_manager_old : MonoBehaviour {
 	private int n;
 
 	public bool pressed;
+	private GameObject premuto;
 	// Use this for initialization
 	void Awake () {
 		
@@ -27,9 +28,15 @@ public class sc_button_manager_old : MonoBehaviour {
 						if (buttons[n].transform == hit.transform) {
 								buttons [n].GetComponent<sc_button_pressed> ().pressed = true;
 								StartCoroutine (Bump (buttons[n]));
+								premuto = buttons [n];
+								premuto.SendMessage ("ButtonCommand", SendMessageOptions.DontRequireReceiver);
 						}
 				}
 		}
+	}
+	if (Input.GetMouseButtonUp(0) && premuto != null){
+		premuto.SendMessage ("ButtonCommandSecond", SendMessageOptions.DontRequireReceiver);
+		premuto = null;
 	}
 	}
 

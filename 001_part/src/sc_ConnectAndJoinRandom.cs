@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_ConnectAndJoinRandom : MonoBehaviour {
+
+	public GameObject mainframe;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_FB_texture : MonoBehaviour {
+
+	public Texture FB_foto;
+}

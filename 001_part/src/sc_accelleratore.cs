@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class sc_accelleratore : MonoBehaviour {
+
+	public void AggiornaSpeedDopoPuzzle(){
+	}
+}

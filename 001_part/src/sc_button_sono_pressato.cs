@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_button_sono_pressato : MonoBehaviour {
+
+	public bool pressed;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_dim : MonoBehaviour {
+
+	public float altezza;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class sc_jaw_manager : MonoBehaviour {
+
+	public void SpitFire(){
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_mattonella_normal : MonoBehaviour {
+
+	public int colorId;
+}

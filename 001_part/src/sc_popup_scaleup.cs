@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class sc_popup_scaleup : MonoBehaviour {
+
+	public void PopUp(){
+	}
+}

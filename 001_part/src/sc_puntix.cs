@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_puntix : MonoBehaviour {
+
+	public string puntix;
+}

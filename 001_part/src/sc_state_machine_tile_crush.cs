@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_state_machine_tile_crush : MonoBehaviour {
+
+	public int stato;
+}
