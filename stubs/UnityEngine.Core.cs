@@ -135,20 +135,19 @@ namespace UnityEngine
 			foreach (var t in transform.Self().ToArray()) if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
+		// by name, or by a path "a/b" ("/a/b" from a root), active objects only
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
+			var parts = name.TrimStart('/').Split('/');
+			foreach (var o in Scene.objects)
 			{
-				var parts = name.Trim('/').Split('/');
-				foreach (var root in Scene.objects.Where(o => o.transform.parent == null && o.name == parts[0] && o.activeInHierarchy))
-				{
-					var t = root.transform.Find(string.Join("/", parts.Skip(1)));
-					if (parts.Length == 1) return root;
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-				}
-				return null;
+				if (o.name != parts[parts.Length - 1] || !o.activeInHierarchy) continue;
+				var t = o.transform;
+				int i = parts.Length - 2;
+				for (; i >= 0 && t.parent != null && t.parent.name == parts[i]; i--) t = t.parent;
+				if (i < 0 && (!name.StartsWith("/") || t.parent == null)) return o;
 			}
-			return Scene.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+			return null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Scene.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray(); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }

@@ -771,9 +771,14 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData)
 		{
 			this.url = url;
+			if (url.StartsWith("file://"))
+			{
+				try { task = System.Threading.Tasks.Task.FromResult(File.ReadAllBytes(new Uri(url).LocalPath)); }
+				catch (Exception e) { task = System.Threading.Tasks.Task.FromException<byte[]>(e); }
+				return;
+			}
 			task = System.Threading.Tasks.Task.Run(async () =>
 			{
-				if (url.StartsWith("file://")) return File.ReadAllBytes(new Uri(url).LocalPath);
 				System.Net.Http.HttpResponseMessage r;
 				if (postData == null) r = await http.GetAsync(url);
 				else
@@ -801,7 +806,8 @@ namespace UnityEngine
 		public byte[] bytes { get { return isDone && error == null ? task.Result : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		public string data { get { return text; } }
-		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+		// null when the load failed or the bytes are no picture
+		public Texture2D texture { get { var t = new Texture2D(2, 2); return t.LoadImage(bytes) ? t : null; } }
 		public void LoadImageIntoTexture(Texture2D t) { t.LoadImage(bytes); }
 		public void Dispose() { }
 	}

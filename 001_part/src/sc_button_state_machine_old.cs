@@ -20,5 +20,11 @@ public class sc_button_state_machine_old : MonoBehaviour {
 
 	IEnumerator Lancio(){
 		yield return new WaitForSeconds (0.2f);
+		// "_main_state_machine" porta sc_state_machine (tap-three) o sc_state_machine_dick (truck)
+		if (stateMachine.GetComponent<sc_state_machine> () != null) {
+			stateMachine.GetComponent<sc_state_machine> ().stato = stato;
+		} else {
+			stateMachine.GetComponent<sc_state_machine_dick> ().stato = stato;
+		}
 	}
 }

@@ -215,6 +215,7 @@ public class sc_mainframe_taptre : MonoBehaviour
         AzzeramentoPalline();
 
         stato = 10;
+        GameStart();
     }//Start
 
     public void GameStart()
@@ -312,7 +313,7 @@ public class sc_mainframe_taptre : MonoBehaviour
             // Part of the bonus not yet shown. It shrinks toward 0 as countDownMusic runs down, so
             // puntiRampa climbs from puntiTot toward puntiTot + bonus while the sped-up music
             // plays.
-            downBonus = (int)(((float)bonus) * countDownMusic / ((float)audio.clip.length - (float)bonus * (float)audio.clip.length / 1000f));
+            downBonus = (int)(((float)bonus) * countDownMusic / ((float)bonus * (float)audio.clip.length / 1000f));
             puntiRampa = puntiTot + bonus - downBonus;
 
             dragon.SetActive(true);
@@ -1404,7 +1405,7 @@ public class sc_mainframe_taptre : MonoBehaviour
                     break;
             }
         }
-        if (level == 3)
+        if (level > 3)
         {
             MaterialStep();
             noOgniStep = false;

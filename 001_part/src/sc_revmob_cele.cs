@@ -14,6 +14,9 @@ public class sc_revmob_cele : MonoBehaviour
 		};
 	
 	
+	private RevMob revmob;
+	private RevMobFullscreen fullscreen;
+
 	/// <summary>
 	/// Loading is requested on Awake so a full-screen ad can be ready before it is shown.
 	/// </summary>
@@ -25,11 +28,15 @@ public class sc_revmob_cele : MonoBehaviour
 	
 	public void LoadFullScreeenZ ()
 	{
+		if(revmob == null) revmob = RevMob.Start(appIds, gameObject.name);
+		fullscreen = revmob.CreateFullscreen();
 	}
 	
  
 	
 	public void ShowFullScreeenZ ()
 	{
+		if(fullscreen == null) LoadFullScreeenZ();
+		fullscreen.Show();
 	}
 }

@@ -257,6 +257,7 @@ public class sc_state_machine : MonoBehaviour {
 			// timeScale 0 freezes gameplay but not Update or input polling, so Escape still
 			// resumes in case 100.
 			Time.timeScale=0;
+			mainframe.GetComponent<sc_mainframe_taptre>().GameStart();
 			mainframe.GetComponent<AudioSource>().audio.Pause();
 			menus[11].GetComponent<sc_button_manager>().enabled=true;
 			menus[11].transform.position=center.position;
@@ -794,6 +795,7 @@ public class sc_state_machine : MonoBehaviour {
 		string cammino=Application.persistentDataPath+"/"+nomeFoto.ToString()+".png";
 		Debug.Log("-----------------"+nomeFoto.ToString());
 		dati=texcele.EncodeToPNG();
+		System.IO.File.WriteAllBytes(cammino,dati);
 		yield return new WaitForSeconds(1);
 		yield return new WaitForSeconds(1);
 		Instantiate(cameraClick,transform.position,Quaternion.identity);
@@ -924,6 +926,7 @@ public class sc_state_machine : MonoBehaviour {
 		yield return 0;
 		
 		bytes = textureFotoSocial.EncodeToPNG();
+		System.IO.File.WriteAllBytes(filePath,bytes);
 		yield return new WaitForSeconds(2);
 		
 		StartCoroutine(CaricaTexture());

@@ -14,6 +14,7 @@ namespace Play
 		public static readonly Dictionary<string, Action> Modes = new Dictionary<string, Action>
 		{
 			{ "road", RoadMode.Build },
+			{ "taptre", TapTreMode.Build },
 		};
 
 		public static bool Load(string mode)

@@ -33,3 +33,13 @@ namespace Games.Tests
 		}
 	}
 }
+
+namespace Games.Tests
+{
+	public static class Private
+	{
+		const System.Reflection.BindingFlags All = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+		public static T Field<T>(this object o, string name) { return (T)o.GetType().GetField(name, All).GetValue(o); }
+		public static void Field(this object o, string name, object value) { o.GetType().GetField(name, All).SetValue(o, value); }
+	}
+}
