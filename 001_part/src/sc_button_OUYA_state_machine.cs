@@ -18,6 +18,7 @@ public class sc_button_OUYA_state_machine : MonoBehaviour {
 	
 		// Polled every frame while this object is enabled.
 		if(Input.GetKey(KeyCode.JoystickButton0)){
+			stateMachine.GetComponent<sc_state_machine_dick>().stato = stato;
 		}
 	}
 }

@@ -45,5 +45,8 @@ public class sc_button_sterzo : MonoBehaviour {
 		
 	}
 	void Invia(bool ste){
+		// il bottone tiene premuto il lato del player finché è toccato
+		if(left) player.GetComponent<sc_muovi_player>().left = ste;
+		if(right) player.GetComponent<sc_muovi_player>().right = ste;
 	}
 }

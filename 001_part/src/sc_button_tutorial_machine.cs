@@ -20,5 +20,6 @@ public class sc_button_tutorial_machine : MonoBehaviour {
 
 	IEnumerator Lancio(){
 		yield return new WaitForSeconds (0.2f);
+		stateMachine.GetComponent<sc_tutorial_manager> ().stato = stato;
 	}
 }

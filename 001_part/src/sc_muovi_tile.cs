@@ -230,7 +230,8 @@ public class sc_muovi_tile : MonoBehaviour {
 			}
 		}
 		tiemblaSpia = true;
-		
+		// finita la tiembla i tile tornano fermi e si contano
+		Invoke("ParaTiembla", tiembla.length);
 	}
 	
 	void ParaTiembla()

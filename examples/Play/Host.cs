@@ -15,6 +15,7 @@ namespace Play
 		{
 			{ "road", RoadMode.Build },
 			{ "taptre", TapTreMode.Build },
+			{ "truck", TruckMode.Build },
 		};
 
 		public static bool Load(string mode)
@@ -25,7 +26,7 @@ namespace Play
 			return true;
 		}
 
-		// wait S | key K | hold K S | click X Y | tap NAME | drag X1 Y1 X2 Y2 | type TEXT
+		// wait S | key K | hold K S | click X Y | tap NAME | drag X1 Y1 X2 Y2 (or drag NAME NAME) | type TEXT
 		// | set NAME COMPONENT FIELD VALUE | show NAME COMPONENT MEMBER
 		public static void Do(string line)
 		{
@@ -38,7 +39,10 @@ namespace Play
 				case "hold": Key(Input.Code(w[1]), F(w[2])); break;
 				case "click": Click(new Vector3(F(w[1]), F(w[2]), 0)); break;
 				case "tap": Click(ScreenPoint(w[1])); break;
-				case "drag": Drag(new Vector3(F(w[1]), F(w[2]), 0), new Vector3(F(w[3]), F(w[4]), 0)); break;
+				case "drag":
+					if (w.Length == 3) Drag(ScreenPoint(w[1]), ScreenPoint(w[2]));
+					else Drag(new Vector3(F(w[1]), F(w[2]), 0), new Vector3(F(w[3]), F(w[4]), 0));
+					break;
 				case "type": Input.Type(line.Trim().Substring(5)); Scene.Step(); break;
 				case "set": Set(w[1], w[2], w[3], string.Join(" ", w.Skip(4))); break;
 				case "show": Console.WriteLine(w[1] + " " + w[2] + " " + w[3] + " = " + Show(Get(w[1], w[2]), w[3])); break;
@@ -92,7 +96,7 @@ namespace Play
 			if (go == null) throw new ArgumentException("no object " + name);
 			var r = go.GetComponent<Renderer>();
 			Vector3 p = go.GetComponent<Collider>() != null ? go.GetComponent<Collider>().bounds.center : go.transform.position;
-			var cam = Camera.allCameras.FirstOrDefault(c => c.WorldToViewportPoint(p).z > 0 && new Rect(0, 0, 1, 1).Contains(c.WorldToViewportPoint(p))) ?? Camera.main;
+			var cam = Camera.allCameras.OrderByDescending(c => c.depth).FirstOrDefault(c => c.WorldToViewportPoint(p).z > 0 && new Rect(0, 0, 1, 1).Contains(c.WorldToViewportPoint(p))) ?? Camera.main;
 			var s = cam.WorldToScreenPoint(p);
 			return new Vector3(s.x, s.y, 0);
 		}

@@ -27,39 +27,7 @@ namespace Play
 				m.lancettaPerno = needle.transform; m.stateMachine = road; m.cam = cam.gameObject;
 			});
 
-			// the road, its pools and the meshes whose vertices give the places
-			var tricks = Obj("tricks");
-			var trick = Obj("box_trick", tricks.transform, 0, 0.11f, -50);
-			var variants = new GameObject[6];
-			for (int i = 0; i < 6; i++) variants[i] = Box("trick_" + i, trick.transform, 0, 0.5f, 0);
-			trick.Add<sc_box_trick>(b => { b.meshT = variants; b.meshTWeight = new float[] { 10, 10, 10, 10, 10, 0 }; });
-
-			var houses = Obj("houses");
-			var house = Obj("house", houses.transform, 0, 0, -50);
-			var props = new GameObject[3];
-			for (int i = 0; i < 3; i++)
-			{
-				props[i] = Obj("house_" + i, house.transform);
-				props[i].Add<MeshFilter>(f => f.sharedMesh = Mesh(new Vector3(-1 - i, 0, -2), new Vector3(1 + i, 3 + i, 2)));
-				props[i].Add<MeshRenderer>(r => r.sharedMaterial = Mat("house"));
-			}
-			house.Add<sc_house_main>(h => h.prop = props);
-
-			var roads = new Transform[3];
-			for (int i = 0; i < 3; i++) roads[i] = Box("road_" + i, null, 0, -0.05f, 0, 8, 0.1f, 100).transform;
-
-			road.Add<sc_mainframe_zombie_beat>(m => { m.player = player; m.suonoIdilliaco = road.Sound("idilliaco", 3); });
-			road.Add<sc_road_manager>(r =>
-			{
-				r.player = player.transform;
-				r.poolRoad = roads;
-				r.poolTrick = new Transform[8];
-				r.poolHouse = new Transform[6];
-				r.p_box_trick_BOSS = tricks.transform; r.p_box_trick = trick;
-				r.p_Boss_House = houses.transform; r.p_House = house;
-				r.trickPositionMesh = new[] { Places(300, 30, 12, new[] { -1.5f, 0, 1.5f }), Places(300, 25, 15, new[] { -1.5f, 1.5f }) };
-				r.housePositionMesh = new[] { Places(300, 10, 20, new[] { -6f, 6f }), Places(300, 15, 25, new[] { 7f, -7f }) };
-			});
+			Road(road, player, road.Sound("idilliaco", 3));
 
 			// the buttons: pressed through the camera, each a direction or the state
 			var left = Box("button_left", cam.transform, -2, -1.5f, 5, 1, 1, 0.2f);
@@ -112,6 +80,51 @@ namespace Play
 			for (int i = 0; i < 4; i++) w[i] = Obj("wheel_" + i, wheels.transform, i, 0, 0).Add<WheelCollider>();
 			wheels.Add<s_setup_wheels>(s => { s.wheel = w; s.massa = 20; s.raggio = 0.4f; s.suspDist = 0.2f; s.suspSpringSpring = 5500; s.suspSpringDamper = 50; s.suspSpringTargetPos = 0.5f; s.fowFriStiffness = 0.9f; s.sideFriStiffness = 0.8f; });
 			Obj("www_test").Add<s_test>();
+		}
+
+		// the road on its manager object (sc_mainframe_zombie_beat beside sc_road_manager), its pools
+		// and the meshes whose vertices give the places; gives the pickups' parent
+		public static GameObject Road(GameObject road, GameObject player, AudioSource idilliaco)
+		{
+			var tricks = Obj("tricks");
+			var trick = Obj("box_trick", tricks.transform, 0, 0.11f, -50);
+			var variants = new GameObject[6];
+			for (int i = 0; i < 6; i++) variants[i] = Box("trick_" + i, trick.transform, 0, 0.5f, 0);
+			trick.Add<sc_box_trick>(b => { b.meshT = variants; b.meshTWeight = new float[] { 10, 10, 10, 10, 10, 0 }; });
+
+			var houses = Obj("houses");
+			var house = Obj("house", houses.transform, 0, 0, -50);
+			var props = new GameObject[3];
+			for (int i = 0; i < 3; i++)
+			{
+				props[i] = Obj("house_" + i, house.transform);
+				props[i].Add<MeshFilter>(f => f.sharedMesh = Mesh(new Vector3(-1 - i, 0, -2), new Vector3(1 + i, 3 + i, 2)));
+				props[i].Add<MeshRenderer>(r => r.sharedMaterial = Mat("house"));
+			}
+			house.Add<sc_house_main>(h => h.prop = props);
+
+			var roads = new Transform[3];
+			for (int i = 0; i < 3; i++)
+			{
+				roads[i] = Obj("road_" + i, null, 0, -0.05f, 0).transform;
+				roads[i].localScale = new Vector3(8, 0.1f, 100);
+				roads[i].gameObject.Add<MeshRenderer>(r => r.sharedMaterial = Mat("road"));
+			}
+
+			road.Add<sc_mainframe_zombie_beat>(m => { m.player = player; m.suonoIdilliaco = idilliaco; m.parametroSpeed = 0.1f; });
+			road.Add<sc_road_manager>(r =>
+			{
+				r.player = player.transform;
+				r.poolRoad = roads;
+				r.poolTrick = new Transform[8];
+				r.poolHouse = new Transform[6];
+				r.p_box_trick_BOSS = tricks.transform; r.p_box_trick = trick;
+				r.p_Boss_House = houses.transform; r.p_House = house;
+				r.trickPositionMesh = new[] { Places(300, 30, 12, new[] { -1.5f, 0, 1.5f }), Places(300, 25, 15, new[] { -1.5f, 1.5f }) };
+				r.housePositionMesh = new[] { Places(300, 10, 20, new[] { -6f, 6f }), Places(300, 15, 25, new[] { 7f, -7f }) };
+			});
+
+			return tricks;
 		}
 
 		// a layout mesh: n places from z0 every dz, x taking the lanes in turn, y a random variant
