@@ -36,7 +36,7 @@ namespace UnityEngine
 			objects.Clear(); destroys.Clear(); touching.Clear();
 			Resources.registry.Clear();
 			Time.time = Time.fixedTime = Time.realtimeSinceStartup = Time.levelStart = 0; Time.frameCount = 0;
-			Time.timeScale = 1; Time.deltaTime = Time.unscaledDeltaTime = 0;
+			Time.timeScale = 1; Time.deltaTime = Time.unscaledDeltaTime = 0; Time.fixedDeltaTime = 0.02f;
 			Input.Reset();
 			AudioSource.playing.Clear();
 			Application.quitRequested = false;
@@ -56,6 +56,9 @@ namespace UnityEngine
 		{
 			return objects.FirstOrDefault(o => o.name == name) ?? objects.Select(o => o.transform.Find(name)).Where(t => t != null).Select(t => t.gameObject).FirstOrDefault();
 		}
+
+		// the scene objects of that name, active or not, in the order they were made
+		public static GameObject[] FindAll(string name) { return objects.Where(o => o.name == name).ToArray(); }
 
 		public static bool Quit { get { return Application.quitRequested; } }
 

@@ -16,6 +16,7 @@ namespace Play
 			{ "road", RoadMode.Build },
 			{ "taptre", TapTreMode.Build },
 			{ "truck", TruckMode.Build },
+			{ "jam", JamMode.Build },
 		};
 
 		public static bool Load(string mode)
@@ -90,9 +91,19 @@ namespace Play
 		}
 
 		// the screen point of a named object, through the camera that sees it
+		// NAME, or NAME#K for the K-th object of that name (from 0), as clones share theirs
+		public static GameObject Find(string name)
+		{
+			int i = name.LastIndexOf('#');
+			if (i < 0) return Scene.Find(name);
+			var all = Scene.FindAll(name.Substring(0, i));
+			int k = int.Parse(name.Substring(i + 1));
+			return k < all.Length ? all[k] : null;
+		}
+
 		public static Vector3 ScreenPoint(string name)
 		{
-			var go = Scene.Find(name);
+			var go = Find(name);
 			if (go == null) throw new ArgumentException("no object " + name);
 			var r = go.GetComponent<Renderer>();
 			Vector3 p = go.GetComponent<Collider>() != null ? go.GetComponent<Collider>().bounds.center : go.transform.position;
@@ -103,7 +114,7 @@ namespace Play
 
 		public static object Get(string name, string component)
 		{
-			var go = Scene.Find(name);
+			var go = Find(name);
 			if (go == null) throw new ArgumentException("no object " + name);
 			if (component == "GameObject") return go;
 			var c = go.GetComponent(component);
