@@ -64,11 +64,11 @@ public class sc_tools : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Puts the anchors back at the screen's corners, edge midpoints and centre for the main
-	/// camera's current view, each at its own depth.
+	/// Puts the anchors back at the screen's corners, edge midpoints and centre for the current
+	/// view of their camera (the one sc_wakeup_celegui put them under), each at its own depth.
 	/// </summary>
 	public void CeleGui(){
-		Camera cam = Camera.main;
+		Camera cam = center.parent.GetComponent<Camera>();
 		Riposiziona(cam, center, 0.5f, 0.5f);
 		Riposiziona(cam, centerUp, 0.5f, 1);
 		Riposiziona(cam, upRight, 1, 1);

@@ -17,6 +17,7 @@ namespace Play
 			{ "taptre", TapTreMode.Build },
 			{ "truck", TruckMode.Build },
 			{ "jam", JamMode.Build },
+			{ "racing", RacingMode.Build },
 		};
 
 		public static bool Load(string mode)
