@@ -232,7 +232,7 @@ public class sc_mainframe_taptre : MonoBehaviour
     void Update()
     {
         timeScaleCheck = Time.timeScale;
-        // Resumes from the saved state once the state machine is back in play state 110.
+        // Resumes from the saved state once the state machine is back in play state 20.
         if(stateMachine.GetComponent<sc_state_machine>().stato == 20 && stato == 0)
         {
             stato = statoAllaRipartenza;
