@@ -33,7 +33,6 @@ public class Room
 	public string name;
 	public bool open = true, visible = true;
 	public int maxPlayers;
-	public int playerCount { get { return 1; } }
 	public Room(string name) { this.name = name; }
 }
 
@@ -60,7 +59,6 @@ public class PhotonStream
 public class PhotonView : UnityEngine.MonoBehaviour
 {
 	public int viewID, ownerId;
-	public Component observed;
 	public bool isMine { get { return ownerId == 0 ? PhotonNetwork.isMasterClient || PhotonNetwork.room == null : ownerId == PhotonNetwork.player.ID; } }
 	public PhotonPlayer owner { get { return isMine ? PhotonNetwork.player : null; } }
 	public static PhotonView Get(Component c) { return c.GetComponent<PhotonView>(); }
@@ -96,7 +94,6 @@ public static class PhotonNetwork
 	public static PhotonPlayer player = new PhotonPlayer(true, 1, "");
 	public static PhotonPlayer masterClient { get { return room == null ? null : player; } }
 	public static Room room { get; private set; }
-	public static string playerName { get { return player.name; } set { player.name = value; } }
 	public static bool autoJoinLobby = true;
 	public static PeerState connectionStateDetailed { get; private set; }
 
@@ -117,12 +114,8 @@ public static class PhotonNetwork
 		}
 	}
 	public static bool connected { get { return isConnected; } }
-	public static bool inRoom { get { return room != null; } }
 	public static bool isMasterClient { get { return room != null; } }
-	public static bool isNonMasterClientInRoom { get { return false; } }
 	public static double time { get { return Math.Round(Time.realtimeSinceStartup, 3); } }
-	public static PhotonPlayer[] playerList { get { return room == null ? new PhotonPlayer[0] : new[] { player }; } }
-	public static PhotonPlayer[] otherPlayers { get { return new PhotonPlayer[0]; } }
 
 	static void Send(string name, object arg = null) { callbacks.Add(new KeyValuePair<string, object>(name, arg)); }
 	static void Dispatch()
@@ -161,7 +154,6 @@ public static class PhotonNetwork
 		Send("OnJoinedRoom");
 		return true;
 	}
-	public static bool JoinRoom(string roomName) { if (!connected) return false; Send("OnPhotonJoinRoomFailed"); return true; }
 	public static bool LeaveRoom()
 	{
 		if (room == null) return false;

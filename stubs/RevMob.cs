@@ -18,5 +18,4 @@ public class RevMob
 public class RevMobFullscreen
 {
 	public void Show() { Debug.Log("RevMob: full-screen ad shown"); }
-	public void Hide() { }
 }

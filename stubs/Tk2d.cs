@@ -5,6 +5,4 @@ public class tk2dTextMesh : MonoBehaviour
 {
 	public string text = "";
 	public Color color = Color.white, color2 = Color.white;
-	public float maxChars = 30;
-	public void Commit() { }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool destroyed;
 		string objName = "";
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public HideFlags hideFlags;
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -35,14 +34,12 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object && this == (Object)o; }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return GetHashCode(); }
 
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Scene.ScheduleDestroy(obj, Time.time + t); }
-		public static void DestroyImmediate(Object obj) { if (obj) Scene.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj) { }
 		public static T FindObjectOfType<T>() where T : Object { return Scene.AllComponents().OfType<T>().FirstOrDefault(); }
 		public static Object FindObjectOfType(Type t) { return Scene.AllComponents().FirstOrDefault(c => t.IsInstanceOfType(c)); }
@@ -73,8 +70,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && inScene && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active_ { get { return active; } }
-		public bool isStatic;
 
 		public void SetActive(bool value)
 		{
@@ -84,7 +79,6 @@ namespace UnityEngine
 			Scene.ActivationChanged(this, was);
 		}
 		// Unity 3 style activation, still there in Unity 4
-		public void SetActiveRecursively(bool value) { foreach (var t in transform.Self()) t.gameObject.SetActive(value); }
 		public bool CompareTag(string t) { return tag == t; }
 
 		internal Component AddInternal(Component c)
@@ -151,7 +145,6 @@ namespace UnityEngine
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Scene.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray(); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
 		// Unity 4 shortcuts
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -230,7 +223,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool started, awakeCalled;
 		[NonSerialized] internal List<Coroutine> coroutines = new List<Coroutine>();
 		[NonSerialized] internal List<KeyValuePair<string, float[]>> invokes = new List<KeyValuePair<string, float[]>>();
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
 		Coroutine StartCoroutine(IEnumerator routine, string methodName)
@@ -253,11 +245,8 @@ namespace UnityEngine
 		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
 
 		public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<string, float[]>(methodName, new[] { Time.time + time, -1f })); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new KeyValuePair<string, float[]>(methodName, new[] { Time.time + time, repeatRate })); }
 		public void CancelInvoke() { invokes.Clear(); }
 		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Key == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Any(i => i.Key == methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -289,7 +278,6 @@ namespace UnityEngine
 				if (wasActive != go.activeInHierarchy) Scene.ActivationChanged(go, was);
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 		static float Div(float a, float b) { return b == 0 ? a : a / b; }
 		public Vector3 position
 		{
@@ -312,7 +300,6 @@ namespace UnityEngine
 		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		internal IEnumerable<Transform> Self() { yield return this; foreach (var c in children.ToList()) foreach (var d in c.Self()) yield return d; }
-		public bool IsChildOf(Transform t) { for (var p = this; p != null; p = p.parentT) if (p == t) return true; return false; }
 		public Transform Find(string n)
 		{
 			Transform cur = this;
@@ -323,8 +310,6 @@ namespace UnityEngine
 			}
 			return cur;
 		}
-		public Transform FindChild(string n) { return Find(n); }
-		public void DetachChildren() { foreach (var c in children.ToList()) c.parent = null; }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -333,7 +318,6 @@ namespace UnityEngine
 			return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 t) { Translate(t, Space.Self); }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
@@ -368,7 +352,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild = true;
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
@@ -376,8 +359,6 @@ namespace UnityEngine
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
 		// Nothing is drawn headless
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0) { }
-		public static void Break() { }
 	}
 
 	public static class Resources
@@ -386,7 +367,6 @@ namespace UnityEngine
 		public static Object Load(string path) { Object o; return registry.TryGetValue(path, out o) ? o : null; }
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 		public static Object Load(string path, Type t) { var o = Load(path); return t.IsInstanceOfType(o) ? o : null; }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 
 	public static class Time
@@ -395,10 +375,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time - levelStart; } }
-		internal static float levelStart;
 		public static float fixedTime { get; internal set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;

@@ -35,7 +35,7 @@ namespace UnityEngine
 		{
 			objects.Clear(); destroys.Clear(); touching.Clear();
 			Resources.registry.Clear();
-			Time.time = Time.fixedTime = Time.realtimeSinceStartup = Time.levelStart = 0; Time.frameCount = 0;
+			Time.time = Time.fixedTime = Time.realtimeSinceStartup = 0; Time.frameCount = 0;
 			Time.timeScale = 1; Time.deltaTime = Time.unscaledDeltaTime = 0; Time.fixedDeltaTime = 0.02f;
 			Input.Reset();
 			AudioSource.playing.Clear();

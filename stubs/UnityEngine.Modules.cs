@@ -26,7 +26,7 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
 		public int tapCount;
 	}
@@ -37,11 +37,7 @@ namespace UnityEngine
 		static List<Touch> touchList = new List<Touch>();
 		public static Vector3 mousePosition { get; private set; }
 		public static string inputString { get; private set; }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static int touchCount { get { return touchList.Count; } }
-		public static Touch GetTouch(int i) { return touchList[i]; }
 
 		public static KeyCode Code(string name)
 		{
@@ -70,14 +66,12 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
 		public static bool GetButtonDown(string b) { return b == "Fire1" ? GetMouseButtonDown(0) : b == "Jump" && GetKeyDown(KeyCode.Space); }
-		public static bool GetButton(string b) { return b == "Fire1" ? GetMouseButton(0) : b == "Jump" && GetKey(KeyCode.Space); }
 		public static float GetAxis(string axis)
 		{
 			if (axis == "Horizontal") return (GetKey(KeyCode.RightArrow) || GetKey(KeyCode.D) ? 1f : 0f) - (GetKey(KeyCode.LeftArrow) || GetKey(KeyCode.A) ? 1f : 0f);
 			if (axis == "Vertical") return (GetKey(KeyCode.UpArrow) || GetKey(KeyCode.W) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) || GetKey(KeyCode.S) ? 1f : 0f);
 			return 0f;
 		}
-		public static float GetAxisRaw(string axis) { return GetAxis(axis); }
 
 		// the host's side: what happens before the next frame
 		public static void Press(KeyCode k) { if (held.Add(k)) down.Add(k); }
@@ -85,7 +79,6 @@ namespace UnityEngine
 		public static void MoveMouse(Vector3 p) { mousePosition = p; }
 		public static void Type(string s) { inputString += s; }
 		public static void SetTouch(Vector2 p, TouchPhase phase) { touchList.Clear(); touchList.Add(new Touch { fingerId = 0, position = p, phase = phase, tapCount = 1 }); }
-		public static void ClearTouches() { touchList.Clear(); }
 		internal static void EndFrame() { down.Clear(); up.Clear(); inputString = ""; touchList.RemoveAll(t => t.phase == TouchPhase.Ended); for (int i = 0; i < touchList.Count; i++) { var t = touchList[i]; t.phase = TouchPhase.Stationary; touchList[i] = t; } }
 		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); touchList.Clear(); inputString = ""; mousePosition = Vector3.zero; }
 	}
@@ -94,8 +87,6 @@ namespace UnityEngine
 	{
 		public static int width = 1024, height = 768;
 		public static bool fullScreen;
-		public static int sleepTimeout;
-		public static float dpi = 96;
 	}
 
 	public static class Application
@@ -114,10 +105,7 @@ namespace UnityEngine
 			set { dataPath = value; PlayerPrefs.Forget(); }
 		}
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static bool isEditor = false;
 		public static string loadedLevelName = "";
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static AsyncOperation RequestUserAuthorization(UserAuthorization mode) { return new AsyncOperation(); }
@@ -162,8 +150,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float def = 0) { object v; return Prefs.TryGetValue(key, out v) && v is float ? (float)v : def; }
 		public static string GetString(string key, string def = "") { object v; return Prefs.TryGetValue(key, out v) && v is string ? (string)v : def; }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 	}
 
 	public class Camera : Behaviour
@@ -174,9 +160,6 @@ namespace UnityEngine
 		public static Camera main { get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
 		public static Camera[] allCameras { get { return Scene.AllComponents().OfType<Camera>().Where(c => c.enabled).ToArray(); } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public float pixelWidth { get { return Screen.width; } }
-		public float pixelHeight { get { return Screen.height; } }
-		public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
 		float HalfHeight(float z) { return orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
 
 		public Vector3 WorldToViewportPoint(Vector3 p)
@@ -197,7 +180,6 @@ namespace UnityEngine
 			return transform.position + transform.rotation * l;
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
-		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 		public Ray ScreenPointToRay(Vector3 s)
 		{
 			Vector3 near = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane));
@@ -319,8 +301,6 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity;
 		public bool isKinematic, useGravity = true, detectCollisions = true;
 		public float mass = 1, drag, angularDrag = 0.05f;
-		public void AddForce(Vector3 f) { velocity += f / mass * Time.fixedDeltaTime; }
-		public void MovePosition(Vector3 p) { transform.position = p; }
 		public void Sleep() { velocity = Vector3.zero; }
 	}
 
@@ -338,10 +318,7 @@ namespace UnityEngine
 	{
 		Vector3[] verts = new Vector3[0];
 		public int[] triangles = new int[0];
-		public Vector2[] uv = new Vector2[0];
-		public Vector3[] normals = new Vector3[0];
 		public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); RecalculateBounds(); } }
-		public int vertexCount { get { return verts.Length; } }
 		public Bounds bounds;
 		public void RecalculateBounds()
 		{
@@ -350,7 +327,6 @@ namespace UnityEngine
 			foreach (var v in verts) b.Encapsulate(v);
 			bounds = b;
 		}
-		public void RecalculateNormals() { }
 		public void Clear() { verts = new Vector3[0]; triangles = new int[0]; bounds = new Bounds(); }
 	}
 	public class MeshFilter : Component
@@ -375,9 +351,6 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; mainTextureScale = source.mainTextureScale; mainTextureOffset = source.mainTextureOffset; shader = source.shader; name = source.name; }
 		public Material(Shader shader) { this.shader = shader; }
-		public void SetColor(string prop, Color c) { color = c; }
-		public Color GetColor(string prop) { return color; }
-		public void SetTexture(string prop, Texture t) { mainTexture = t; }
 	}
 
 	// a renderer beside a TextMesh has bounds that grow with the text's length and font size
@@ -393,7 +366,6 @@ namespace UnityEngine
 			set { sharedMaterial = value; own = true; }
 		}
 		public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
-		public Material[] sharedMaterials { get { return new[] { sharedMaterial }; } set { sharedMaterial = value.Length > 0 ? value[0] : null; } }
 		internal virtual Bounds LocalBounds
 		{
 			get
@@ -442,11 +414,9 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		internal Vector3[] points = new Vector3[0];
-		public bool useWorldSpace = true;
 		public void SetVertexCount(int n) { Array.Resize(ref points, n); }
 		public void SetPosition(int i, Vector3 p) { points[i] = p; }
 		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
 	public enum LightType { Spot, Directional, Point }
 	public class Light : Behaviour
@@ -491,12 +461,10 @@ namespace UnityEngine
 			delay = delaySamples / 44100f;
 			if (!playing.Contains(this)) playing.Add(this);
 		}
-		public void PlayDelayed(float seconds) { Play((ulong)(seconds * 44100)); }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public void Stop() { isOn = false; paused = false; pos = 0; playing.Remove(this); }
 		public void Pause() { if (isOn) paused = true; }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
 		internal static void Advance(float dt)
 		{
 			foreach (var s in playing.ToList())
@@ -529,13 +497,11 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length == 0 ? 0 : time / length; } set { time = value * length; } }
 	}
 	public class Animation : Behaviour, System.Collections.IEnumerable
 	{
 		static readonly List<Animation> all = new List<Animation>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		[NonSerialized] Dictionary<string, AnimationState> states;
 		Dictionary<string, AnimationState> States
@@ -569,12 +535,10 @@ namespace UnityEngine
 			if (!all.Contains(this)) all.Add(this);
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 		public void Stop() { foreach (var s in States.Values) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
 		public void Rewind() { foreach (var s in States.Values) s.time = 0; }
 		public void Rewind(string name) { var s = this[name]; if (s != null) s.time = 0; }
-		public void Sample() { }
 		public System.Collections.IEnumerator GetEnumerator() { return States.Values.ToList().GetEnumerator(); }
 		internal static void Advance(float dt)
 		{
@@ -596,7 +560,6 @@ namespace UnityEngine
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public int anisoLevel;
 	}
 	public class Texture2D : Texture
 	{
@@ -610,11 +573,7 @@ namespace UnityEngine
 		}
 		Texture2D() { }
 		public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
-		public Color[] GetPixels() { return pixels.Select(p => (Color)p).ToArray(); }
 		public void SetPixels32(Color32[] c) { Array.Copy(c, pixels, Math.Min(c.Length, pixels.Length)); }
-		public void SetPixels(Color[] c) { for (int i = 0; i < Math.Min(c.Length, pixels.Length); i++) pixels[i] = c[i]; }
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
 		public void Apply() { }
 		public void Apply(bool mip) { }
 		public bool Resize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; return true; }
@@ -649,7 +608,6 @@ namespace UnityEngine
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public bool didUpdateThisFrame { get { return isPlaying; } }
 		public Color32[] GetPixels32() { return GetPixels32(new Color32[width * height]); }
 		public Color32[] GetPixels32(Color32[] c)
 		{
@@ -808,13 +766,12 @@ namespace UnityEngine
 		public string data { get { return text; } }
 		// null when the load failed or the bytes are no picture
 		public Texture2D texture { get { var t = new Texture2D(2, 2); return t.LoadImage(bytes) ? t : null; } }
-		public void LoadImageIntoTexture(Texture2D t) { t.LoadImage(bytes); }
 		public void Dispose() { }
 	}
 
 	public class GUIStyle
 	{
-		public float fixedHeight, fixedWidth;
+		public float fixedHeight;
 		public int fontSize;
 		public TextAnchor alignment;
 	}
@@ -856,6 +813,5 @@ namespace UnityEngine
 		public static void Label(Rect r, string text, GUIStyle style) { }
 		public static void Label(Rect r, Texture image) { }
 		public static void Box(Rect r, string text) { }
-		public static string TextField(Rect r, string text) { return text + Input.inputString; }
 	}
 }
