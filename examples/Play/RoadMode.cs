@@ -12,20 +12,8 @@ namespace Play
 		public static void Build()
 		{
 			var road = Obj("_road_manager");
-			var player = Obj("PLAYER", null, 0, 0, 0);
-			player.tag = "Player";
-			var cam = Cam("Main Camera", player.transform, 0, 3, -6, 15, "MainCamera");
-			var needle = Obj("lancettaPerno", cam.transform, 0, -1.8f, 3);
-
-			player.Add<BoxCollider>();
-			player.Add<Rigidbody>(r => { r.isKinematic = true; r.useGravity = false; });
-			player.Sound("frenata", 1);
-			player.Add<sc_muovi_player>(m =>
-			{
-				m.speed = 10; m.speedMassima = 40; m.speedMinima = 1; m.speedSterzoMax = 8; m.percSpeed = 0.5f;
-				m.limiteLeft = -3; m.limiteRight = 3; m.decelleratorPCT = 90;
-				m.lancettaPerno = needle.transform; m.stateMachine = road; m.cam = cam.gameObject;
-			});
+			var player = Player(road, 10, 40, 1);
+			var cam = player.GetComponentInChildren<Camera>();
 
 			Road(road, player, road.Sound("idilliaco", 3));
 
@@ -80,6 +68,26 @@ namespace Play
 			for (int i = 0; i < 4; i++) w[i] = Obj("wheel_" + i, wheels.transform, i, 0, 0).Add<WheelCollider>();
 			wheels.Add<s_setup_wheels>(s => { s.wheel = w; s.massa = 20; s.raggio = 0.4f; s.suspDist = 0.2f; s.suspSpringSpring = 5500; s.suspSpringDamper = 50; s.suspSpringTargetPos = 0.5f; s.fowFriStiffness = 0.9f; s.sideFriStiffness = 0.8f; });
 			Obj("www_test").Add<s_test>();
+		}
+
+		// the player's truck: its mover with the speed needle, a collider, a kinematic body, the brake
+		// sound, and the camera behind it
+		public static GameObject Player(GameObject stateMachine, float speed, float speedMassima, float speedMinima)
+		{
+			var player = Obj("PLAYER");
+			player.tag = "Player";
+			var cam = Cam("Main Camera", player.transform, 0, 3, -6, 15, "MainCamera");
+			var needle = Obj("lancettaPerno", cam.transform, 0, -1.8f, 3);
+			player.Add<BoxCollider>();
+			player.Add<Rigidbody>(r => { r.isKinematic = true; r.useGravity = false; });
+			player.Sound("frenata", 1);
+			player.Add<sc_muovi_player>(m =>
+			{
+				m.speed = speed; m.speedMassima = speedMassima; m.speedMinima = speedMinima; m.speedSterzoMax = 8; m.percSpeed = 0.5f;
+				m.limiteLeft = -3; m.limiteRight = 3; m.decelleratorPCT = 90;
+				m.lancettaPerno = needle.transform; m.stateMachine = stateMachine; m.cam = cam.gameObject;
+			});
+			return player;
 		}
 
 		// the road on its manager object (sc_mainframe_zombie_beat beside sc_road_manager), its pools

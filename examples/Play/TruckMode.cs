@@ -14,9 +14,8 @@ namespace Play
 		{
 			var sm = Obj("_main_state_machine");
 			sm.Sound("motore", 4).loop = true;
-			var player = Obj("PLAYER");
-			player.tag = "Player";
-			var cam = Cam("Main Camera", player.transform, 0, 3, -6, 15, "MainCamera");
+			var player = RoadMode.Player(sm, 0, 30, 8);
+			var cam = player.GetComponentInChildren<Camera>();
 
 			// the UI camera and its anchors; noPos leaves an entry where it is
 			var uiCam = Cam("UICamera", null, 1000, 0, -10, 0);
@@ -30,17 +29,6 @@ namespace Play
 			};
 			foreach (var a in anchors) Obj(a.Key, uiCam.transform, a.Value.x, a.Value.y, 10);
 
-			// the player: runs, steers, brakes at the stops
-			var needle = Obj("lancettaPerno", cam.transform, 0, -1.8f, 3);
-			player.Add<BoxCollider>();
-			player.Add<Rigidbody>(r => { r.isKinematic = true; r.useGravity = false; });
-			player.Sound("frenata", 1);
-			player.Add<sc_muovi_player>(m =>
-			{
-				m.speed = 0; m.speedMassima = 30; m.speedMinima = 8; m.speedSterzoMax = 8; m.percSpeed = 0.5f;
-				m.limiteLeft = -3; m.limiteRight = 3; m.decelleratorPCT = 90;
-				m.lancettaPerno = needle.transform; m.stateMachine = sm; m.cam = cam.gameObject;
-			});
 			var faroSX = Obj("faroSX", player.transform, -0.5f, 0.5f, 1); faroSX.Add<Light>(l => l.intensity = 2);
 			var faroDX = Obj("faroDX", player.transform, 0.5f, 0.5f, 1); faroDX.Add<Light>(l => l.intensity = 2);
 
