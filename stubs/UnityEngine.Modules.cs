@@ -74,7 +74,14 @@ namespace UnityEngine
 		}
 
 		// the host's side: what happens before the next frame
-		public static void Press(KeyCode k) { if (held.Add(k)) down.Add(k); }
+		// as in Unity, Return and Backspace also type "\n" and "\b" into inputString
+		public static void Press(KeyCode k)
+		{
+			if (!held.Add(k)) return;
+			down.Add(k);
+			if (k == KeyCode.Return) inputString += "\n";
+			if (k == KeyCode.Backspace) inputString += "\b";
+		}
 		public static void Release(KeyCode k) { if (held.Remove(k)) up.Add(k); }
 		public static void MoveMouse(Vector3 p) { mousePosition = p; }
 		public static void Type(string s) { inputString += s; }

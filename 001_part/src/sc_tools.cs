@@ -57,10 +57,6 @@ public class sc_tools : MonoBehaviour {
 				nickname = nickname + c;
 			}
 		}
-		if(Input.GetKeyDown(KeyCode.Return) && nickname.Length > 0){
-			nicknameReady = true;
-			PlayerPrefs.SetString("nickname", nickname);
-		}
 	}
 
 	/// <summary>
