@@ -46,14 +46,14 @@ public class sc_house_main : MonoBehaviour {
 		if(houseType < 0)houseType = 0;
 		if(houseType > prop.Length - 1)houseType = prop.Length - 1;
 
-		// lastHouse starts at 0, so prop 0 is taken as the shown one on the first swap.
+		// lastHouse starts at 0; the chosen prop is switched on even when it is lastHouse (after HideAll).
 		if(lastHouse != houseType){
 
 			prop[lastHouse].SetActive(false);
-			prop[houseType].SetActive(true);
 
 			lastHouse = houseType;
 		}
+		prop[houseType].SetActive(true);
 
 		bounds = boundsS[houseType];
 

@@ -54,9 +54,10 @@ namespace Play
 			var buttons = new List<GameObject>();
 			Button("button_fullscreen", ui[0], buttons, 0, 0).Add<sc_button_fullscreen_toggle>();
 			Button("button_bullet_time", ui[0], buttons, 1.5f, 0).Add<sc_button_state_machine_pierrot>(b => b.OnPressedGoToState = 500);
-			Button("button_resume", ui[1], buttons, 0, 0).Add<sc_button_state_machine_pierrot>(b => b.OnPressedGoToState = 4100);
+			// resume and new game sit below the tile machine's centre GUI button
+			Button("button_resume", ui[1], buttons, 0, -3).Add<sc_button_state_machine_pierrot>(b => b.OnPressedGoToState = 4100);
 			Obj("text_bullet_time", ui[2]).Add<TextMesh>(t => t.text = "Bullet time!");
-			Button("button_new_game", ui[3], buttons, 0, 0).Add<sc_button_state_machine_pierrot>(b => b.OnPressedGoToState = 100);
+			Button("button_new_game", ui[3], buttons, 0, -3).Add<sc_button_state_machine_pierrot>(b => b.OnPressedGoToState = 100);
 			Obj("button_manager").Add<sc_button_manager>(m => { m.buttons = buttons.ToArray(); m.cam = uiCam; });
 
 			sm.Add<sc_state_machine_jam>(s => { s.mainframe = mainframe; s.ui = ui; s.uiPos = uiPos; s.cam = cam; s.camSlot = slots; });
@@ -66,9 +67,9 @@ namespace Play
 				m.mainframeTile = tileMain; m.follower = follower.transform; m.pauseTex = Tex(); m.stateMachine = sm; m.ztools = Scene.Find("ztools");
 			});
 
-			// the tiles: six colours, the prefab tile and the popups
-			var mats = new Material[6];
-			for (int i = 0; i < 6; i++) mats[i] = Mat("colore_" + i);
+			// the tiles: five colours, one for each of a row's five tiles, the prefab tile and the popups
+			var mats = new Material[5];
+			for (int i = 0; i < 5; i++) mats[i] = Mat("colore_" + i);
 			var tile = Obj("mattonella");
 			tile.transform.localScale = new Vector3(0.95f, 0.1f, 0.95f);
 			tile.Add<BoxCollider>();

@@ -15,6 +15,7 @@ namespace Play
 				Console.Error.WriteLine("usage: Play MODE, MODE one of: " + string.Join(", ", Host.Modes.Keys));
 				return 2;
 			}
+			Scene.Step(); // the scene's first frame, before the player's first command
 			string line;
 			while (!Scene.Quit && (line = Console.ReadLine()) != null)
 			{

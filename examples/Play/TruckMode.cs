@@ -80,7 +80,8 @@ namespace Play
 			UiButton("button_shuffle", ui[8], buttons).Add<sc_button_state_machine_old>(b => b.stato = 1150);
 			Obj("text_distance", ui[9]).Add<TextMesh>();
 			UiButton("button_tv", ui[11], buttons).Add<sc_button_tv>(b => { b.pin_tv = pinTv.transform; b.scalaMinima = 0.5f; b.scalaMassima = 2; });
-			UiButton("button_magic", ui[2], buttons).Add<sc_button_state_machine_old>(b => b.stato = 1300);
+			// magic sits above centerRight, clear of the puzzle's magnet
+			UiButton("button_magic", ui[2], buttons, 0, 2.5f).Add<sc_button_state_machine_old>(b => b.stato = 1300);
 			UiButton("button_hint", ui[15], buttons, 0, 1.2f).Add<sc_button_state_machine_old>(b => b.stato = 1190);
 			Obj("text_tip", ui[13]).Add<TextMesh>(t => t.text = "Drag each tile onto its slot");
 			Obj("text_distance_partita", ui[17]).Add<TextMesh>();

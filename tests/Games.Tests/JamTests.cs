@@ -27,7 +27,7 @@ namespace Games.Tests
 			var s = Camera.main.WorldToScreenPoint(tile.transform.position);
 			Click(new Vector3(s.x, s.y, 0));
 		}
-		static void ToBoard() { Round.GameStart(); while (Round.mattonellaRefColorId > 4) Round.CambiaMattonelle(); Camera.main.transform.position = Scene.Find("camSlot_3").transform.position; Camera.main.transform.rotation = Scene.Find("camSlot_3").transform.rotation; Scene.Step(); }
+		static void ToBoard() { Round.GameStart(); Camera.main.transform.position = Scene.Find("camSlot_3").transform.position; Camera.main.transform.rotation = Scene.Find("camSlot_3").transform.rotation; Scene.Step(); }
 
 		[Fact]
 		public void JamMachineStartsPausesResumesAndEnds()
@@ -50,6 +50,7 @@ namespace Games.Tests
 			Assert.True(Scene.Find("ui_1").activeSelf);
 			Do("tap button_resume"); Run(0.1f);
 			Assert.Equal(110, Sm.stato);
+			Assert.Equal(0, TileSm.stato);
 			Assert.Equal(1f, Time.timeScale);
 			Assert.True(Pierrot.audio.isPlaying);
 

@@ -20,6 +20,8 @@ namespace Games.Tests
 			Assert.Equal(8, Scene.Find("tricks").transform.childCount - 1);
 			Assert.Equal(6, Scene.Find("houses").transform.childCount - 1);
 			Assert.False(Scene.Find("box_trick").activeSelf);
+			foreach (var h in Scene.Find("houses").GetComponentsInChildren<sc_house_main>().Where(h => h.gameObject.activeSelf))
+				Assert.Equal(new[] { h.houseType }, Enumerable.Range(0, 3).Where(i => h.prop[i].activeSelf));
 			var mainframe = Get<sc_mainframe_zombie_beat>("_road_manager");
 
 			Player.position = new Vector3(0, 0, 150);

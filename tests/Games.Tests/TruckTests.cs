@@ -171,9 +171,13 @@ namespace Games.Tests
 			Click(ScreenPoint("tile_3"));
 			Assert.Equal(999, Tiles.tileStatus[3]);
 
+			var untouched = Scene.Find("tile_2").transform.position;
 			Do("drag magnet slot_3");
 			Assert.Equal(3, Tiles.tileStatus[3]);
 			Assert.Same(Tiles.m_ok, Scene.Find("tile_3").transform.Find("marker").renderer.sharedMaterial);
+			Run(0.5f);
+			Assert.Equal(untouched, Scene.Find("tile_2").transform.position);
+			Assert.Equal(Scene.Find("slot_2").transform.position, Scene.Find("tile_1").transform.position);
 		}
 
 		[Fact]
