@@ -62,7 +62,7 @@ public class sc_chart_manager : MonoBehaviour {
 			// An id of 0 marks an empty slot.
 			if ( toolz.idPhoto[ch] != 0 ) {
 				
-				string percorso = "file://" + Application.persistentDataPath + "/photoChart"+toolz.idPhoto[ch].ToString()+".png";
+				string percorso = "file://" + Application.persistentDataPath + "/"+toolz.idPhoto[ch].ToString()+".png";
 				WWW www = new WWW(percorso);
 				// Waits for each file before the next, so slots load in order, one at a time.
 				yield return www;

@@ -1167,14 +1167,12 @@ public class sc_mainframe_taptre : MonoBehaviour
                 sei[3] = sei[7];
                 sei[4] = sei[8];
             }
-            if ((sei[5] * sei[6]) < (sei[1] * sei[2]))
+            if ((sei[3] * sei[4]) < (sei[1] * sei[2]))
             {
                 sei[7] = sei[1];
                 sei[8] = sei[2];
-                sei[1] = sei[5];
-                sei[2] = sei[6];
-                sei[5] = sei[3];
-                sei[6] = sei[4];
+                sei[1] = sei[3];
+                sei[2] = sei[4];
                 sei[3] = sei[7];
                 sei[4] = sei[8];
             }

@@ -437,7 +437,7 @@ public class sc_state_machine : MonoBehaviour {
 		case 600:
 			MenuFuori();
 			menus[4].GetComponent<sc_button_manager>().enabled=true;
-			creditsText.transform.position=centerUp.position-new Vector3(0,wakeup.GetComponent<sc_wakeup_celegui>().altezzaMax*0.01f,0)-new Vector3(0,howToPlayText.GetComponent<sc_wrap_text>().altezza/2f,0);
+			creditsText.transform.position=centerUp.position-new Vector3(0,wakeup.GetComponent<sc_wakeup_celegui>().altezzaMax*0.01f,0)-new Vector3(0,creditsText.GetComponent<sc_wrap_text>().altezza/2f,0);
 			menus[4].transform.position=creditsText.transform.position-new Vector3(0,creditsText.GetComponent<sc_wrap_text>().altezza/2f,0)-new Vector3(0,menus[4].GetComponent<sc_button_manager>().altezza/2f,0);
 			stato=610;
 			break;

@@ -49,6 +49,11 @@ namespace Games.Tests
 			Press("button_back_howto");
 			Press("button_04_Credits");
 			Assert.Equal(610, Sm.stato);
+			float credits = Get<sc_wrap_text>("creditsText").altezza;
+			Assert.NotEqual(Get<sc_wrap_text>("howToPlayText").altezza, credits);
+			float top = Scene.Find("centerUp").transform.position.y - Get<sc_wakeup_celegui>("wakeup").altezzaMax * 0.01f;
+			Assert.Equal(top - credits / 2f, Scene.Find("creditsText").transform.position.y, 3);
+			Assert.Equal(top - credits - Get<sc_button_manager>("menu_credits").altezza / 2f, Scene.Find("menu_credits").transform.position.y, 3);
 			Do("key escape"); Run(0.1f);
 
 			Press("button_05_News");
@@ -148,8 +153,18 @@ namespace Games.Tests
 			Mf.Field("round", 8);
 			for (int s = 0; s < 3; s++) { TapAll(); Run(s < 2 ? 1.2f : 4f); }
 			Assert.Equal(3, Mf.Field<int>("level"));
-			var p = new[] { Label("uno"), Label("due"), Label("tre") }.Select(l => l.Split('x').Select(int.Parse).Aggregate((a, b) => a * b)).ToArray();
-			Assert.True(p[0] <= p[1] && p[1] <= p[2]);
+			// the products ascend from Uno to Tre in every step of level 3, draw after draw
+			for (int r = 0; r < 9; r++)
+			{
+				Random.seed = 100 + r;
+				for (int s = 0; s < 3; s++)
+				{
+					var p = new[] { Label("uno"), Label("due"), Label("tre") }.Select(l => l.Split('x').Select(int.Parse).Aggregate((a, b) => a * b)).ToArray();
+					Assert.True(p[0] <= p[1] && p[1] <= p[2], string.Join(" ", Label("uno"), Label("due"), Label("tre")));
+					TapAll(); Run(s < 2 ? 1.2f : 4f);
+				}
+			}
+			Assert.Equal(3, Lives);
 		}
 
 		[Fact]
@@ -218,6 +233,16 @@ namespace Games.Tests
 			Assert.Equal(410, Sm.stato);
 			Assert.Equal(128, Sm.materialScore[0].mainTexture.width);
 			Assert.Same(Sm.fotoVuota, Sm.materialScore[1].mainTexture);
+			// the chart manager's slots: the saved photo, textureNulla for the empty ones
+			var chart = Get<sc_chart_manager>("chartManager");
+			Assert.Equal(10, Scene.Find("pinChart").transform.childCount);
+			Assert.Equal(128, chart.chartMaterials[0].mainTexture.width);
+			Assert.Same(chart.textureNulla, chart.chartMaterials[2].mainTexture);
+			var first = chart.chartElements[0];
+			chart.riprova = true;
+			Run(0.1f);
+			Assert.False(first);
+			Assert.Equal(10, Scene.Find("pinChart").transform.childCount);
 			Press("button_chart_continue");
 			Assert.DoesNotContain("full-screen ad shown", Log);
 			Run(2.1f);
@@ -286,27 +311,6 @@ namespace Games.Tests
 			Assert.True(w.larghezza <= limit * 1.1f);
 
 			Assert.Equal("0", Get<TextMesh>("stato_display").text);
-		}
-
-		[Fact]
-		public void ChartManagerBuildsTenSlotsWithSavedPhotosAndRebuilds()
-		{
-			var png = new Texture2D(4, 3).EncodeToPNG();
-			Directory.CreateDirectory(dataPath);
-			File.WriteAllBytes(Path.Combine(dataPath, "photoChart5.png"), png);
-			PlayerPrefs.SetInt("PlayerFoto2", 5);
-			Run(0.05f);
-			var chart = Get<sc_chart_manager>("chartManager");
-			chart.enabled = true;
-			Run(0.3f);
-			Assert.Equal(10, Scene.Find("pinChart").transform.childCount);
-			Assert.Equal(4, chart.chartMaterials[2].mainTexture.width);
-			Assert.Same(chart.textureNulla, chart.chartMaterials[0].mainTexture);
-			var first = chart.chartElements[0];
-			chart.riprova = true;
-			Run(0.1f);
-			Assert.False(first);
-			Assert.Equal(10, Scene.Find("pinChart").transform.childCount);
 		}
 	}
 }
