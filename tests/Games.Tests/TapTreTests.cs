@@ -159,8 +159,9 @@ namespace Games.Tests
 				Random.seed = 100 + r;
 				for (int s = 0; s < 3; s++)
 				{
-					var p = new[] { Label("uno"), Label("due"), Label("tre") }.Select(l => l.Split('x').Select(int.Parse).Aggregate((a, b) => a * b)).ToArray();
-					Assert.True(p[0] <= p[1] && p[1] <= p[2], string.Join(" ", Label("uno"), Label("due"), Label("tre")));
+					var labels = new[] { Label("uno"), Label("due"), Label("tre") };
+					var p = labels.Select(l => l.Split('x').Select(int.Parse).Aggregate((a, b) => a * b)).ToArray();
+					Assert.True(p[0] <= p[1] && p[1] <= p[2], string.Join(" ", labels));
 					TapAll(); Run(s < 2 ? 1.2f : 4f);
 				}
 			}
