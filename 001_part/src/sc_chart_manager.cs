@@ -67,8 +67,8 @@ public class sc_chart_manager : MonoBehaviour {
 				// Waits for each file before the next, so slots load in order, one at a time.
 				yield return www;
 				
-				// If no texture comes back, the slot keeps whatever texture it had.
-				if ( www.texture != null ) {
+				// If the file can't be read, the slot keeps whatever texture it had.
+				if ( www.error == null ) {
 					chartMaterials[ch].mainTexture = www.texture;
 				}
 			} else {

@@ -4,7 +4,11 @@ public class sc_iad_cele : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Looked up when the component is created, before any scene callback runs.
+	/// Looked up in Awake: the scene cannot be searched while the component is constructed.
 	/// </summary>
-	private GameObject ztools = GameObject.Find("ztools");
+	private GameObject ztools;
+	
+	void Awake () {
+		ztools = GameObject.Find("ztools");
+	}
 }

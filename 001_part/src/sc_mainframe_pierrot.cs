@@ -102,6 +102,8 @@ public class sc_mainframe_pierrot : MonoBehaviour {
 	public void Pause() {
 		Debug.Log ("_________pause IN");
 		
+		// Update copies timez into Time.timeScale every frame, so the pause goes through timez.
+		timez = 0;
 		Time.timeScale = 0;
 		
 	}
@@ -110,6 +112,7 @@ public class sc_mainframe_pierrot : MonoBehaviour {
 		
 		statoMain = 100;
 		
+		timez = 1;
 		Time.timeScale = 1;
 		audio.Play();
 		

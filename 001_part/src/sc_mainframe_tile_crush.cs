@@ -199,7 +199,7 @@ public class sc_mainframe_tile_crush : MonoBehaviour {
         Time.timeScale = 1.0f;
         AttivaPool();
         gameObject.GetComponent<sc_mattonelle_boss>().enabled = true;
-        gameObject.audio.Play();
+        if (toolz.musicOn == true) gameObject.audio.Play();
 
         refRotation.audio.Play();
         toolz.DisattivaButtonBoss();
@@ -315,6 +315,7 @@ public class sc_mainframe_tile_crush : MonoBehaviour {
     }
     public void CambiaMattonelleInizio()
     {
+        paviPulsa = false;
         for (int i = 0; i < mat.Length; i++)
         {
             mat[i].mainTexture = textureNormal;
@@ -421,7 +422,7 @@ public class sc_mainframe_tile_crush : MonoBehaviour {
         poolIdMinus++;
         if (poolIdMinus >= 30){ poolIdMinus = 0; }
 
-        StartCoroutine(TileExplodeMat(mattonellaSchiacciata, mattonellaSchiacciata.renderer.material));
+        StartCoroutine(TileExplodeMat(mattonellaSchiacciata, mattonellaSchiacciata.renderer.sharedMaterial));
         //per mattonella explode cambi il materiale e la texture in explode per 2 seczzoni
     }
     public void PuntiPlus(GameObject mattonellaSchiacciata)

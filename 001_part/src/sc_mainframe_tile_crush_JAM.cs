@@ -232,7 +232,7 @@ public class sc_mainframe_tile_crush_JAM : MonoBehaviour {
 		Time.timeScale = 1;
 		AttivaPool();
 		this.gameObject.GetComponent<sc_mattonelle_boss>().enabled=true;
-		audio.Play();
+		if(toolz.musicOn){audio.Play();}
 		refRotation.audio.Play();
 		toolz.DisattivaButtonBoss();
 		
@@ -349,6 +349,7 @@ public class sc_mainframe_tile_crush_JAM : MonoBehaviour {
 	
 	public void CambiaMattonelleInizio()
 	{
+		paviPulsa =false;
 		for(int i = 0 ; i < mat.Length;i++)
 		{
 			mat[i].mainTexture = textureNormal;
@@ -468,7 +469,7 @@ public class sc_mainframe_tile_crush_JAM : MonoBehaviour {
 		poolIdMinus++;
 		// Pop-ups are reused in a ring of 30; more than 30 live at once recycle the oldest.
 		if(poolIdMinus>=30){poolIdMinus = 0;}
-		StartCoroutine(TileExplodeMat(mattonellaSchiacciata,mattonellaSchiacciata.renderer.material));
+		StartCoroutine(TileExplodeMat(mattonellaSchiacciata,mattonellaSchiacciata.renderer.sharedMaterial));
 		
 	}
 

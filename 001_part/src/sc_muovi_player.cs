@@ -105,6 +105,8 @@ public class sc_muovi_player : MonoBehaviour {
 			// Acceleration only applies while already moving. A speed of exactly 0 stays 0 until
 			// state 500 gives it a small starting value.
 			speed = parametroSpeed * Time.deltaTime + speed;
+			// The gauge and the steering are scaled to speedMassima, so speed stops there.
+			if(speed > speedMassima) speed = speedMassima;
 			}
 			
 			if(left || right)
@@ -247,7 +249,7 @@ public class sc_muovi_player : MonoBehaviour {
 		
 		case 300:
 			// stop car
-			audio.Play();
+			if(!audio.isPlaying) audio.Play();
 			// Multiplicative braking each fixed step. With decelleratorPCT 90, a speed of 10
 			// becomes 9, then 8.1, and so on, until it drops below speedMinima and is zeroed.
 			speed = speed * decelleratorPCT / 100;

@@ -77,6 +77,7 @@ public class sc_muovi_tile : MonoBehaviour {
 	private Plane piano;
 	private float distancez;
 	private int n,m,vicino;
+	private int vicinoMagnet; // slot e tile della linea del magnete
 	private int quantiOK;
 	private int idSelezionato;
 	// Use this for initialization
@@ -330,7 +331,7 @@ public class sc_muovi_tile : MonoBehaviour {
 						//SE NON È in OK OK => SCAMBIA AUTOMATICO
 						if(tileStatus[idSelezionato] != idSelezionato )
 						{
-							for(n = 1; n< tile.Length; n++)
+							for(n = 0; n< tile.Length; n++)
 							{
 								if(tileStatus[n] == idSelezionato)
 								{
@@ -501,12 +502,15 @@ public class sc_muovi_tile : MonoBehaviour {
 						//magnete si piega
 						magnet.LookAt(tile[vicino].transform,vizzi);
 						lineDraw = true;
+						vicinoMagnet = vicino;
 						// The magnet solves the tile that belongs to the chosen slot. It marks
 						// that tile as correct, not the dragged object.
 						tileStatus[vicino] = vicino;
 						Instantiate(ding,transform.position,transform.rotation);
 						tile[vicino].transform.GetChild(0).renderer.material = m_ok;
 						tile[vicino].transform.GetChild(0).gameObject.SetActive(true); //ATTIVO ok	
+						tile[vicino].transform.position = posTile[vicino].transform.position;
+						QuantiGiusti();
 					}
 					else 
 					{
@@ -532,8 +536,8 @@ public class sc_muovi_tile : MonoBehaviour {
 		//AGGIORNO LA LINEA DEL MAGNET
 		if(lineDraw)
 		{
-			magnetLine.GetComponent<LineRenderer>().SetPosition(0,posTile[vicino].transform.position + new Vector3(0,0,offSetOccludi));
-			magnetLine.GetComponent<LineRenderer>().SetPosition(1,tile[vicino].transform.position + new Vector3(0,0,offSetOccludi));
+			magnetLine.GetComponent<LineRenderer>().SetPosition(0,posTile[vicinoMagnet].transform.position + new Vector3(0,0,offSetOccludi));
+			magnetLine.GetComponent<LineRenderer>().SetPosition(1,tile[vicinoMagnet].transform.position + new Vector3(0,0,offSetOccludi));
 		}
 	}//FINE risolvendo
 	

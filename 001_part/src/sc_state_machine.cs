@@ -821,9 +821,9 @@ public class sc_state_machine : MonoBehaviour {
 					percorso="file://"+Application.persistentDataPath+"/"+idFoto[n].ToString()+".png";
 					WWW www=new WWW(percorso);
 					// Loads each saved photo sequentially from persistentDataPath; a missing or
-					// unreadable file falls back to the empty-photo texture.
+					// unreadable file falls back to the empty-photo texture (texture is never null).
 					yield return www;
-					if(www.texture==null)
+					if(www.error!=null)
 					{
 						materialScore[n].mainTexture=fotoVuota;
 					}
@@ -831,6 +831,7 @@ public class sc_state_machine : MonoBehaviour {
 					{
 						materialScore[n].mainTexture=www.texture;
 					}
+					www.Dispose();
 				}
 				else
 				{
@@ -918,6 +919,7 @@ public class sc_state_machine : MonoBehaviour {
 		yield return new WaitForEndOfFrame();
 		// Create a texture the size of the screen, RGB24 format
 		
+		if(textureFotoSocial!=null) Destroy(textureFotoSocial);
 		textureFotoSocial = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		
 		// Read screen contents into the texture

@@ -45,7 +45,6 @@ public class sc_state_machine_jam : MonoBehaviour {
 			break;
 
 		case 4000: // pausa
-			mainframeS.timez = 0;
 			mainframeS.Pause();
 			mainframe.audio.Pause();
 			Deactivator();
@@ -57,7 +56,6 @@ public class sc_state_machine_jam : MonoBehaviour {
 			break;
 
 		case 4100: // uscita dalla pausa
-			mainframeS.timez = 1;
 			mainframeS.PauseExit();
 			Deactivator();
 			PlaceUI(0);

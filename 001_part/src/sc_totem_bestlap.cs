@@ -147,7 +147,8 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
 		// A duration of zero keeps the message until another one replaces it.
 		if (durata!= 0) {
 			yield return new WaitForSeconds(durata);
-			messageBoardS.text = string.Empty ;
+			// A later message that replaced this one stays.
+			if (messageBoardS.text == messaggio) messageBoardS.text = string.Empty ;
 		}
 		
 	}
@@ -204,7 +205,7 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
       			sc_car_broadcast v = playerOrder[i];
       			int j;
 
-      			for (j = i; j > 0 && ((1000-playerOrder[j - 1].giri)*99999999 + playerOrder[j - 1].totalTimeLaps) > (1000-v.giri)*99999999 + v.totalTimeLaps; j--)
+      			for (j = i; j > 0 && ((1000-playerOrder[j - 1].giri)*99999999d + playerOrder[j - 1].totalTimeLaps) > (1000-v.giri)*99999999d + v.totalTimeLaps; j--)
       			{
         			playerOrder[j] = playerOrder[j - 1];
       			}
@@ -324,7 +325,7 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
       		sc_car_broadcast v = playerOrder[i];
       		int j;
 
-      		for (j = i; j > 0 && playerOrder[j - 1].bestLap > v.bestLap; j--)
+      		for (j = i; j > 0 && ((1000-playerOrder[j - 1].giri)*99999999d + playerOrder[j - 1].totalTimeLaps) > (1000-v.giri)*99999999d + v.totalTimeLaps; j--)
       		{
         		playerOrder[j] = playerOrder[j - 1];
       		}
@@ -338,7 +339,7 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
 
 			if (i < playerOrder.Length) {
 			
-				StartCoroutine(RefreshListoneQualifiche(chartListoni[i], playerOrder[i],i));
+				StartCoroutine(RefreshListoneGara(chartListoni[i], playerOrder[i],i));
 			}
 			else chartListoni[i].SetActive(false);
 		}//end for giocatori

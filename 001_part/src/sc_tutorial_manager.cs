@@ -94,8 +94,9 @@ public class sc_tutorial_manager : MonoBehaviour {
 				StartCoroutine(ActiveUI(1, 1));
 				StartCoroutine(ActiveUI (2, 1));
 				
-				StartCoroutine(DeactivatorSingle(1, 1));
-				StartCoroutine(DeactivatorSingle (2, 1));
+				// UI 1 and 2 show from 1 s to 5 s; hidden at the same 1 s they would never show.
+				StartCoroutine(DeactivatorSingle(1, 5));
+				StartCoroutine(DeactivatorSingle (2, 5));
 
 				stato = 410;
 				break;

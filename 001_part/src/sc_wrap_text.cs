@@ -25,8 +25,8 @@ public class sc_wrap_text : MonoBehaviour {
 			{FormatText(text.GetComponent<TextMesh>(),GameObject.Find("wakeup").GetComponent<sc_wakeup_celegui>().larghezzaMax*0.9f);}else{
 				scrittaBounds = text.GetComponent<TextMesh>().renderer.bounds;
 				// Bounds are read before the font is reduced, so the loop exits one step after the
-				// width first fits; a text that never fits keeps lowering fontSize.
-				while( (GameObject.Find("wakeup").GetComponent<sc_wakeup_celegui>().larghezzaMax*0.9f) < scrittaBounds.size.x)
+				// width first fits; a text that never fits stops at fontSize 1.
+				while( (GameObject.Find("wakeup").GetComponent<sc_wakeup_celegui>().larghezzaMax*0.9f) < scrittaBounds.size.x && text.GetComponent<TextMesh>().fontSize > 1)
 				{
 					scrittaBounds = text.GetComponent<TextMesh>().renderer.bounds;
 					text.GetComponent<TextMesh>().fontSize= text.GetComponent<TextMesh>().fontSize-1;

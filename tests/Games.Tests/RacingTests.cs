@@ -209,6 +209,11 @@ namespace Games.Tests
 			Assert.StartsWith("1 - 20", lines[1]);
 			Assert.StartsWith("1 - 30", lines[2]);
 			Assert.StartsWith("0 - ", lines[3]);
+			// the race ranks by laps, then total time, for a long race too
+			all[3].giri = 40;
+			Totem.stato = 30;
+			Totem.ChartRefresh();
+			Assert.Equal(new[] { all[3], all[1], all[2], all[0] }, Totem.playerCars);
 		}
 
 		[Fact]

@@ -310,6 +310,14 @@ namespace Games.Tests
 			Assert.Empty(Scene.errors);
 			Assert.True(g.GetComponent<TextMesh>().fontSize < 13);
 			Assert.True(w.larghezza <= limit * 1.1f);
+			// a text too long for any font size stops at size 1
+			var g2 = new GameObject("fit2");
+			g2.AddComponent<TextMesh>();
+			g2.AddComponent<MeshRenderer>();
+			var w2 = g2.AddComponent<sc_wrap_text>();
+			w2.languageGet = new string('W', (int)(limit * 40) + 1); w2.scaleText = true; w2.text = g2; w2.textMeshz = g2;
+			Run(0.05f);
+			Assert.Equal(1, g2.GetComponent<TextMesh>().fontSize);
 
 			Assert.Equal("0", Get<TextMesh>("stato_display").text);
 		}

@@ -43,6 +43,10 @@ namespace Games.Tests
 			Assert.Equal(Scene.Find("upLeft").transform.position, Scene.Find("ui_0").transform.position);
 			Assert.False(Shown("tutorial_4"));
 			Assert.True(Pl.speed >= Pl.speedMinima);
+			Run(1f);
+			Assert.True(Shown("tutorial_1") && Shown("tutorial_2"));
+			Run(4f);
+			Assert.False(Shown("tutorial_1") || Shown("tutorial_2"));
 
 			Pl.stato = 90; Tut.stato = 300;
 			Do("hold right 0.1");
@@ -184,7 +188,10 @@ namespace Games.Tests
 		public void SolvingThePuzzlePlaysTheFanfareAndMovesToTheNextStep()
 		{
 			ToPuzzle();
-			for (int i = 0; i < 4; i++) Do("drag tile_" + i + " slot_" + i);
+			for (int i = 0; i < 3; i++) Do("drag tile_" + i + " slot_" + i);
+			// the magnet solves the last tile, which snaps and completes the puzzle
+			Do("drag magnet slot_3");
+			Assert.Equal(Scene.Find("slot_3").transform.position, Scene.Find("tile_3").transform.position);
 			Run(0.05f);
 			Assert.Equal(1110, Tiles.stato);
 			Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "fanfara(Clone)");
@@ -204,11 +211,16 @@ namespace Games.Tests
 		public void HintCostsCoinsOnceAndFixesTappedTilesAndMagicSolvesAll()
 		{
 			ToPuzzle();
+			Do("drag tile_0 slot_1");
+			Sm.fuel += 100;
 			Do("tap button_hint"); Run(0.3f);
 			Assert.Equal(80, Sm.coin);
 			Assert.True(Tiles.tiemblaSpia);
 			Do("tap button_hint"); Run(0.3f);
 			Assert.Equal(80, Sm.coin);
+			// tile 1 takes back its slot from tile 0
+			Click(ScreenPoint("tile_1"));
+			Assert.Equal(new[] { 999, 1 }, Tiles.tileStatus.Take(2));
 			Click(ScreenPoint("tile_2"));
 			Assert.Equal(2, Tiles.tileStatus[2]);
 			Assert.Same(Tiles.m_ok, Scene.Find("tile_2").transform.Find("marker").renderer.sharedMaterial);
