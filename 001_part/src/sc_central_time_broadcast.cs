@@ -34,8 +34,6 @@ public class sc_central_time_broadcast : Photon.MonoBehaviour {
 	private GameObject yo;
 
 
-	public sc_central_time_broadcast(){
-	}
 	void Awake () {
 
 		
@@ -101,11 +99,11 @@ public class sc_central_time_broadcast : Photon.MonoBehaviour {
 				totemS.Mex( "Stop Qualifications",3);
 				
 				Room currentRoomZZ = PhotonNetwork.room; 
-				UnityEngine.Debug.Log ("::::::::::::::::::::::::::::::::: room is open prima :" + currentRoomZZ.open );
+				Debug.Log ("::::::::::::::::::::::::::::::::: room is open prima :" + currentRoomZZ.open );
 				// Closing the room after qualifying keeps new players from joining once the grid
 				// is decided.
 				currentRoomZZ.open = false;
-				UnityEngine.Debug.Log ("::::::::::::::::::::::::::::::::: room is open dopo :" + currentRoomZZ.open );
+				Debug.Log ("::::::::::::::::::::::::::::::::: room is open dopo :" + currentRoomZZ.open );
 				
 				
 				stateMachineS.DeactivatorSingle(6);	
@@ -214,7 +212,7 @@ public class sc_central_time_broadcast : Photon.MonoBehaviour {
 				}
 				break;
 			case 20: 
-				UnityEngine.Debug.Log ("++++++stato 20 " );
+				Debug.Log ("++++++stato 20 " );
 				
 				totemS.Mex( "Stop Qualifications",0);
 				
@@ -226,10 +224,10 @@ public class sc_central_time_broadcast : Photon.MonoBehaviour {
 				totemS.stato = 30;
 				break;
 			case 30 :
-				UnityEngine.Debug.Log ("+++++stato 30 " );
+				Debug.Log ("+++++stato 30 " );
 				break;		
 			case 40 :
-				UnityEngine.Debug.Log ("+++++stato 40" );
+				Debug.Log ("+++++stato 40" );
 				stateMachineS.DeactivatorSingle(4);	
 				totemS.stato = 40;
 				totemS.SpegniListoni(0);
@@ -243,7 +241,7 @@ public class sc_central_time_broadcast : Photon.MonoBehaviour {
 				
 				break;
 			case 45:
-				UnityEngine.Debug.Log ("+++++stato 45 il semaforo sta per essere attivato" );
+				Debug.Log ("+++++stato 45 il semaforo sta per essere attivato" );
 				if( orarioPartenzaSemaforo < PhotonNetwork.time){
 					totemS.giriGara = giriGara;
 					totemS.Mex("READY?",0);
@@ -254,7 +252,7 @@ public class sc_central_time_broadcast : Photon.MonoBehaviour {
 				}
 				break;
 			case 50:
-				UnityEngine.Debug.Log ("+++++stato 50 aspetto partenza semaforo" );
+				Debug.Log ("+++++stato 50 aspetto partenza semaforo" );
 				if(totemS.semaforo.GetComponent<sc_semaforo>().partenza == true){
 					audio.Play();
 					totemS.Mex("GO!",5);
@@ -265,7 +263,7 @@ public class sc_central_time_broadcast : Photon.MonoBehaviour {
 				}
 				break;
 			case 60: // PARTENZA GARA
-				UnityEngine.Debug.Log ("+++++stato 60 parte gara!!!! da client" );
+				Debug.Log ("+++++stato 60 parte gara!!!! da client" );
 
 				totemS.PartenzaGara();
 				
@@ -275,21 +273,21 @@ public class sc_central_time_broadcast : Photon.MonoBehaviour {
 			case 70:
 				break;
 			case 80:
-				UnityEngine.Debug.Log ("+++++stato 80 " );
+				Debug.Log ("+++++stato 80 " );
 				if(PhotonNetwork.time > orarioBastaUltimi){
 					totemS.stato = 90;
 					stato = 90;
 				}
 				break;
 			case 90:
-				UnityEngine.Debug.Log ("+++++stato 90 " );
+				Debug.Log ("+++++stato 90 " );
 				totemS.Festeggiamenti();
 				stato = 100;
 				totemS.stato = 100;
 				break;
 				
 			case 100 :
-				UnityEngine.Debug.Log ("+++++stato 100 " );
+				Debug.Log ("+++++stato 100 " );
 				break;
 			}
 		}

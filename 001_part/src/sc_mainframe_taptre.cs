@@ -293,7 +293,7 @@ public class sc_mainframe_taptre : MonoBehaviour
             countDownMusic = (audio.clip.samples - audio.timeSamples) * audio.clip.length / audio.clip.samples;
             // The bonus rewards finishing three rounds early: the unplayed fraction of the clip
             // times 1000. For example, a 10 s clip at 2.5 s gives (10 - 2.5) * 1000 / 10 = 750.
-            bonus = (int)(((float)audio.clip.length - audio.time) * 1000f / (float)audio.clip.length);
+            bonus = (int)((audio.clip.length - audio.time) * 1000f / audio.clip.length);
             AzzeramentoPalline();
             speedMin = speedMin + incrementoSpeed / 2f;
             speedMax = speedMax + incrementoSpeed;
@@ -313,7 +313,7 @@ public class sc_mainframe_taptre : MonoBehaviour
             // Part of the bonus not yet shown. It shrinks toward 0 as countDownMusic runs down, so
             // puntiRampa climbs from puntiTot toward puntiTot + bonus while the sped-up music
             // plays.
-            downBonus = (int)(((float)bonus) * countDownMusic / ((float)bonus * (float)audio.clip.length / 1000f));
+            downBonus = (int)(bonus * countDownMusic / (bonus * audio.clip.length / 1000f));
             puntiRampa = puntiTot + bonus - downBonus;
 
             dragon.SetActive(true);
@@ -388,9 +388,9 @@ public class sc_mainframe_taptre : MonoBehaviour
             eggTre.SetActive(true);
             eggPalettoTre.SetActive(false);
 
-            spiderUnoMesh.gameObject.GetComponent<Animation>().Play("Spider_run");
-            spiderDueMesh.gameObject.GetComponent<Animation>().Play("Spider_run");
-            spiderTreMesh.gameObject.GetComponent<Animation>().Play("Spider_run");
+            spiderUnoMesh.GetComponent<Animation>().Play("Spider_run");
+            spiderDueMesh.GetComponent<Animation>().Play("Spider_run");
+            spiderTreMesh.GetComponent<Animation>().Play("Spider_run");
 
             Timer();
 
@@ -520,7 +520,7 @@ public class sc_mainframe_taptre : MonoBehaviour
                                 cliccatoUno = true;
                                 eggUno.SetActive(false);
                                 eggPalettoUno.SetActive(true);
-                                spiderUnoMesh.gameObject.GetComponent<Animation>().Stop();
+                                spiderUnoMesh.GetComponent<Animation>().Stop();
                             }
                         }
                         if (!cliccatoDue)
@@ -545,7 +545,7 @@ public class sc_mainframe_taptre : MonoBehaviour
                                     cliccatoDue = true;
                                     eggDue.SetActive(false);
                                     eggPalettoDue.SetActive(true);
-                                    spiderDueMesh.gameObject.GetComponent<Animation>().Stop();
+                                    spiderDueMesh.GetComponent<Animation>().Stop();
                                 }
                                 else
                                 {
@@ -584,7 +584,7 @@ public class sc_mainframe_taptre : MonoBehaviour
                                     cliccatoTre = true;
                                     eggTre.SetActive(false);
                                     eggPalettoTre.SetActive(true);
-                                    spiderTreMesh.gameObject.GetComponent<Animation>().Stop();
+                                    spiderTreMesh.GetComponent<Animation>().Stop();
                                 }
                                 else
                                 {
@@ -625,7 +625,7 @@ public class sc_mainframe_taptre : MonoBehaviour
                         cliccatoUno = true;
                         eggUno.SetActive(false);
                         eggPalettoUno.SetActive(true);
-                        spiderUnoMesh.gameObject.GetComponent<Animation>().Stop();
+                        spiderUnoMesh.GetComponent<Animation>().Stop();
                     }
                 }
                 if (!cliccatoDue)
@@ -648,7 +648,7 @@ public class sc_mainframe_taptre : MonoBehaviour
                             cliccatoDue = true;
                             eggDue.SetActive(false);
                             eggPalettoDue.SetActive(true);
-                            spiderDueMesh.gameObject.GetComponent<Animation>().Stop();
+                            spiderDueMesh.GetComponent<Animation>().Stop();
                         }
                         else
                         {
@@ -683,7 +683,7 @@ public class sc_mainframe_taptre : MonoBehaviour
                             cliccatoTre = true;
                             eggTre.SetActive(false);
                             eggPalettoTre.SetActive(true);
-                            spiderTreMesh.gameObject.GetComponent<Animation>().Stop();
+                            spiderTreMesh.GetComponent<Animation>().Stop();
                         }
                         else
                         {
@@ -754,9 +754,9 @@ public class sc_mainframe_taptre : MonoBehaviour
                 eggPalettoDue.SetActive(false);
                 eggTre.SetActive(true);
                 eggPalettoTre.SetActive(false);
-                spiderUnoMesh.gameObject.GetComponent<Animation>().Play("Spider_run");
-                spiderDueMesh.gameObject.GetComponent<Animation>().Play("Spider_run");
-                spiderTreMesh.gameObject.GetComponent<Animation>().Play("Spider_run");
+                spiderUnoMesh.GetComponent<Animation>().Play("Spider_run");
+                spiderDueMesh.GetComponent<Animation>().Play("Spider_run");
+                spiderTreMesh.GetComponent<Animation>().Play("Spider_run");
                 Timer();
                 stato = 70;
             }
@@ -834,7 +834,7 @@ public class sc_mainframe_taptre : MonoBehaviour
             GUI.DrawTexture(new Rect(0f, bordinoSu - altezzaBar, xScreen - bombLarge, altezzaBar), verdeBar);
             // The red part grows over the green as the music runs out. With countDownMusic equal
             // to the clip length it has zero width.
-            GUI.DrawTexture(new Rect(0f, bordinoSu - altezzaBar, xScreen - bombLarge - (xScreen - bombLarge) * countDownMusic / (float)audio.clip.length, altezzaBar), rossoBar);
+            GUI.DrawTexture(new Rect(0f, bordinoSu - altezzaBar, xScreen - bombLarge - (xScreen - bombLarge) * countDownMusic / audio.clip.length, altezzaBar), rossoBar);
             GUI.DrawTexture(new Rect(xScreen - bombLarge, bordinoSu - altezzaBar / 2f - bombLarge / 2f, bombLarge, bombLarge), bomb);
             for (int x = 0; x < viteRimaste; x++)
             {
@@ -1184,12 +1184,12 @@ public class sc_mainframe_taptre : MonoBehaviour
 
     void RandaTab()
     {
-        sei[1] = UnityEngine.Random.Range(1, 9);
-        sei[2] = UnityEngine.Random.Range(1, 9);
-        sei[3] = UnityEngine.Random.Range(1, 9);
-        sei[4] = UnityEngine.Random.Range(1, 9);
-        sei[5] = UnityEngine.Random.Range(1, 9);
-        sei[6] = UnityEngine.Random.Range(1, 9);
+        sei[1] = Random.Range(1, 9);
+        sei[2] = Random.Range(1, 9);
+        sei[3] = Random.Range(1, 9);
+        sei[4] = Random.Range(1, 9);
+        sei[5] = Random.Range(1, 9);
+        sei[6] = Random.Range(1, 9);
         if (sei[1] * sei[2] != sei[3] * sei[4] && sei[3] * sei[4] != sei[5] * sei[6] && sei[1] * sei[2] == sei[5] * sei[6])
         {
 

@@ -103,7 +103,7 @@ public class sc_muovi_tile : MonoBehaviour {
 			tile[n].GetComponent<Rigidbody>().isKinematic = true;
 			
 			tile[n].transform.GetChild(0).gameObject.SetActive(false);
-			tile[n].transform.gameObject.SetActive(false);
+			tile[n].SetActive(false);
 			// Set inside the loop, so the puzzle only starts when there is at least one tile.
 			stato = 100;
 		}//fine (TILE AGGIUNGO E DISATTIVO
@@ -119,7 +119,7 @@ public class sc_muovi_tile : MonoBehaviour {
 		break;
 	case 100:
 		mainTile.animation.Play("arrivo");
-		for(n=0; n<tile.Length; n++) tile[n].transform.gameObject.SetActive(true); //ATTIVO TILE
+		for(n=0; n<tile.Length; n++) tile[n].SetActive(true); //ATTIVO TILE
 		stato = 102;
 		break;
 	case 102:
@@ -176,7 +176,7 @@ public class sc_muovi_tile : MonoBehaviour {
 		
 		// Started before the state changes, so the solve time is measured once. timeBegin was set
 		// when solving began in state 1000.
-		base.StartCoroutine(EmailMeTime());
+		StartCoroutine(EmailMeTime());
 		
 		m = 0;
 		
@@ -193,7 +193,7 @@ public class sc_muovi_tile : MonoBehaviour {
 			
 			for(n=0; n<tile.Length; n++)
 			{
-				tile[n].transform.gameObject.SetActive(false); //DISATTIVO TILE
+				tile[n].SetActive(false); //DISATTIVO TILE
 				tile[n].transform.GetChild(0).gameObject.SetActive(false); //DISATTIVO OK
 			}
 			
@@ -209,7 +209,7 @@ public class sc_muovi_tile : MonoBehaviour {
 		// All tiles become unassigned, which hides their status markers on the next QuantiGiusti.
 		for(n=0; n< tile.Length; n++) tileStatus[n] = 999;
 		
-		base.StartCoroutine(MescolaTimer(0.3f));
+		StartCoroutine(MescolaTimer(0.3f));
 		
 	}
 	IEnumerator MescolaTimer(float tix)

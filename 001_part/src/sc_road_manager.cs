@@ -65,7 +65,6 @@ public class sc_road_manager : MonoBehaviour {
 		houseMeshId = Random.Range(0,housePositionMesh.Length);
 		
 		//TRICK /////////////////////////////////////////////////////////
-		vicTrick = new Vector3[trickPositionMesh[trickMeshId].vertices.Length];
 		vicTrick = trickPositionMesh[trickMeshId].vertices;
 		
 		////TICK BOX
@@ -240,7 +239,6 @@ public class sc_road_manager : MonoBehaviour {
 		houseMeshId = Random.Range(0,housePositionMesh.Length);
 		
 		//TRICK /////////////////////////////////////////////////////////
-		vicTrick = new Vector3[trickPositionMesh[trickMeshId].vertices.Length];
 		vicTrick = trickPositionMesh[trickMeshId].vertices;
 		
 		////TICK BOX

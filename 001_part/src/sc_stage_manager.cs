@@ -5,7 +5,6 @@ public class sc_stage_manager : MonoBehaviour {
 	public Camera camRender;
 	public Transform posCam;
 
-	public sc_stage_manager(){}
 		
 	/// <summary>
 	/// Copies both position and rotation from posCam, so camRender takes posCam's exact view.

@@ -258,7 +258,7 @@ public class sc_state_machine : MonoBehaviour {
 			// resumes in case 100.
 			Time.timeScale=0;
 			mainframe.GetComponent<sc_mainframe_taptre>().GameStart();
-			mainframe.GetComponent<AudioSource>().audio.Pause();
+			mainframe.GetComponent<AudioSource>().Pause();
 			menus[11].GetComponent<sc_button_manager>().enabled=true;
 			menus[11].transform.position=center.position;
 			stato=100;
@@ -298,7 +298,7 @@ public class sc_state_machine : MonoBehaviour {
 			{
 				GameObject.Find("button_08_Camera/text").GetComponent<TextMesh>().text=Language.Get("_CAMERA_OFF");
 			}
-			if(mainframe.GetComponent<AudioSource>().audio.volume==1)
+			if(mainframe.GetComponent<AudioSource>().volume==1)
 			{
 				GameObject.Find("button_07_Music/text").GetComponent<TextMesh>().text=Language.Get("_MUSIC_ON");
 			}
@@ -316,15 +316,15 @@ public class sc_state_machine : MonoBehaviour {
 			}
 			break;
 		case 220://music
-			if(mainframe.GetComponent<AudioSource>().audio.volume==1)
+			if(mainframe.GetComponent<AudioSource>().volume==1)
 			{
 				GameObject.Find("button_07_Music/text").GetComponent<TextMesh>().text=Language.Get("_MUSIC_OFF");
-				mainframe.GetComponent<AudioSource>().audio.volume=0;
+				mainframe.GetComponent<AudioSource>().volume=0;
 			}
 			else
 			{
 				GameObject.Find("button_07_Music/text").GetComponent<TextMesh>().text=Language.Get("_MUSIC_ON");
-				mainframe.GetComponent<AudioSource>().audio.volume=1;
+				mainframe.GetComponent<AudioSource>().volume=1;
 			}
 			stato=210;
 			break;
@@ -644,7 +644,6 @@ public class sc_state_machine : MonoBehaviour {
 			
 			break;
 		case 4350:
-			GameObject zeta=GameObject.Find("ztools");
 			stato=4100;
 			break;
 		case 4400://push twitter

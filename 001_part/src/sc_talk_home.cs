@@ -14,7 +14,6 @@ public class sc_talk_home : MonoBehaviour {
 	void Start () {
 		// Appends the count of games played to the text sent to the server.
 		version = version+"par:"+PlayerPrefs.GetInt("PartiteGiocate");
-		newsURL = newsURL;
 		// Shows the bundled texture at once; DownloadNews, if started, replaces it.
 		materialNews.mainTexture = newsTexture;
 		StartCoroutine(Spia());
