@@ -1,5 +1,4 @@
 using UnityEngine;
-[System.Serializable]
 public class s_cogratulazioni : MonoBehaviour {
 	
 	/// <summary>
@@ -8,11 +7,11 @@ public class s_cogratulazioni : MonoBehaviour {
 	public string testo;
 	
 		
-	public virtual void Start () {
+	public void Start () {
 
 	}
 
-	public virtual void Update () {
+	public void Update () {
 
 	}
 

@@ -1,14 +1,13 @@
 using UnityEngine;
-[System.Serializable]
 public class s_esc_android : MonoBehaviour {
 				
 		 // Use this for initialization
-		 public virtual void Start () {
+		 public void Start () {
 			 
 		 }
 		 
 		 // Update is called once per frame
-		 public virtual void Update () {
+		 public void Update () {
 			 // Android's back button arrives as escape. The editor ignores Application.Quit.
 			 if (Input.GetKeyDown ("escape")){ Application.Quit();} 
 		 }

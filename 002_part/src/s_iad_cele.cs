@@ -1,11 +1,10 @@
 using UnityEngine;
-[System.Serializable]
 public class s_iad_cele : MonoBehaviour {
-	public virtual void Start () {
+	public void Start () {
 		// Works only on a root GameObject, which then survives later scene loads.
 		DontDestroyOnLoad(this.gameObject);
 	}
 
-	public virtual void ShowBanner () {
+	public void ShowBanner () {
 	}
 }

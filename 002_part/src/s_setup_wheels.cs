@@ -3,7 +3,6 @@ using UnityEngine;
 /// Copies one set of Inspector values onto four WheelColliders at Start, so all wheels behave
 /// alike.
 /// </summary>
-[System.Serializable]
 public class s_setup_wheels : MonoBehaviour {
 	 // =============== aste
 		 
@@ -61,7 +60,7 @@ public class s_setup_wheels : MonoBehaviour {
 
 	// set up di tutte e 4 le wheels
 	private int n=0;
-	public virtual void Start () {
+	public void Start () {
 			   // Exactly four wheels. wheel needs at least four entries or Start throws
 			   // IndexOutOfRange, and later entries are left untouched.
 			   n = 0;
@@ -70,65 +69,35 @@ public class s_setup_wheels : MonoBehaviour {
 			   wheel[n].radius = raggio;
 	wheel[n].suspensionDistance = suspDist;
 			   
-			   // suspensionSpring returns a JointSpring struct copy, so each field is set on the
-			   // copy and assigned back. Rereading first keeps the fields set earlier.
-			   JointSpring forSuspensionSpring00 = wheel[n].suspensionSpring;
-			   forSuspensionSpring00.spring = suspSpringSpring;
-			   wheel[n].suspensionSpring = forSuspensionSpring00;
-			   
-			   JointSpring forSuspensionSpring01 = wheel[n].suspensionSpring;
-			   forSuspensionSpring01.damper = suspSpringDamper;
-			   wheel[n].suspensionSpring = forSuspensionSpring01;
-			   
-			   JointSpring forSuspensionSpring02 = wheel[n].suspensionSpring;
-			   forSuspensionSpring02.targetPosition = suspSpringTargetPos;
-			   wheel[n].suspensionSpring = forSuspensionSpring02;
+			   // suspensionSpring returns a JointSpring struct copy, so its fields are set on the
+			   // copy and assigned back.
+			   JointSpring suspensionSpring = wheel[n].suspensionSpring;
+			   suspensionSpring.spring = suspSpringSpring;
+			   suspensionSpring.damper = suspSpringDamper;
+			   suspensionSpring.targetPosition = suspSpringTargetPos;
+			   wheel[n].suspensionSpring = suspensionSpring;
 	 		// -------- fine suspension spring
 
 			// -------- avanti
-			WheelFrictionCurve forwardFriction00 = wheel[n].forwardFriction;
+			WheelFrictionCurve forwardFriction = wheel[n].forwardFriction;
 			// WheelFrictionCurve is also a struct, so the same read, change and write-back pattern
 			// applies to both friction curves.
-			forwardFriction00.extremumSlip = fowFriExtremumSlip;
-			wheel[n].forwardFriction = forwardFriction00;
-
-			WheelFrictionCurve forwardFriction01 = wheel[n].forwardFriction;
-			forwardFriction01.extremumValue = fowFriExtremusValue;
-			wheel[n].forwardFriction = forwardFriction01;
-			
-			WheelFrictionCurve forwardFriction02 = wheel[n].forwardFriction;
-			forwardFriction02.asymptoteSlip = fowFriAsymptoteSlip;
-			wheel[n].forwardFriction = forwardFriction02;
-
-			WheelFrictionCurve forwardFriction03 = wheel[n].forwardFriction;
-			forwardFriction03.asymptoteValue = fowFriAsymptoteValue;
-			wheel[n].forwardFriction = forwardFriction03;
-			
-			WheelFrictionCurve forwardFriction04 = wheel[n].forwardFriction;
-			forwardFriction04.stiffness = fowFriStiffness;
-			wheel[n].forwardFriction = forwardFriction04;
+			forwardFriction.extremumSlip = fowFriExtremumSlip;
+			forwardFriction.extremumValue = fowFriExtremusValue;
+			forwardFriction.asymptoteSlip = fowFriAsymptoteSlip;
+			forwardFriction.asymptoteValue = fowFriAsymptoteValue;
+			forwardFriction.stiffness = fowFriStiffness;
+			wheel[n].forwardFriction = forwardFriction;
 			// -------- fine avanti
 			
 			// -------- lato
-			WheelFrictionCurve sidewaysFriction00 = wheel[n].sidewaysFriction;
-			sidewaysFriction00.extremumSlip = sideFriExtremumSlip;
-			wheel[n].sidewaysFriction = sidewaysFriction00;
-
-			WheelFrictionCurve sidewaysFriction01 = wheel[n].sidewaysFriction;
-			sidewaysFriction01.extremumValue = sideFriExtremusValue;
-			wheel[n].sidewaysFriction = sidewaysFriction01;
-			
-			WheelFrictionCurve sidewaysFriction02 = wheel[n].sidewaysFriction;
-			sidewaysFriction02.asymptoteSlip = sideFriAsymptoteSlip;
-			wheel[n].sidewaysFriction = sidewaysFriction02;
-
-			WheelFrictionCurve sidewaysFriction03 = wheel[n].sidewaysFriction;
-			sidewaysFriction03.asymptoteValue = sideFriAsymptoteValue;
-			wheel[n].sidewaysFriction = sidewaysFriction03;
-			
-			WheelFrictionCurve sidewaysFriction04 = wheel[n].sidewaysFriction;
-			sidewaysFriction04.stiffness = sideFriStiffness;
-			wheel[n].sidewaysFriction = sidewaysFriction04;
+			WheelFrictionCurve sidewaysFriction = wheel[n].sidewaysFriction;
+			sidewaysFriction.extremumSlip = sideFriExtremumSlip;
+			sidewaysFriction.extremumValue = sideFriExtremusValue;
+			sidewaysFriction.asymptoteSlip = sideFriAsymptoteSlip;
+			sidewaysFriction.asymptoteValue = sideFriAsymptoteValue;
+			sidewaysFriction.stiffness = sideFriStiffness;
+			wheel[n].sidewaysFriction = sidewaysFriction;
 			// -------- fine lato
 			
 			

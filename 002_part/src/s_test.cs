@@ -1,10 +1,9 @@
 using UnityEngine;
 using System.Collections;
-[System.Serializable]
 public class s_test : MonoBehaviour {
 	
 	// Use this for initialization
-	public virtual IEnumerator Start () {
+	public IEnumerator Start () {
 		
 		string url = "http://www.game-forms.example/form.php";
         WWWForm form = new WWWForm();
@@ -20,7 +19,7 @@ public class s_test : MonoBehaviour {
         } 
 	}
 	
-	public virtual void Update () {
+	public void Update () {
 
 	}
 
