@@ -59,7 +59,7 @@ public class sc_mainframe_best_lap : Photon.MonoBehaviour {
 	private PhotonPlayer yoPhotonPlayer;
 	public GameObject stateMachine;
 
-	private GameObject potonConnector;
+	private GameObject photonConnector;
 	
 	public GameObject ztools;
 	private sc_tools toolz;
@@ -89,8 +89,8 @@ public class sc_mainframe_best_lap : Photon.MonoBehaviour {
 
 		nicknameS.text = toolz.nickname;
 		if(!offline){
-			potonConnector = Instantiate (PhotonConnectPrefab, postoInizialePlayer.position, Quaternion.identity) as GameObject;
-			potonConnector.GetComponent<sc_ConnectAndJoinRandom>().mainframe = this.gameObject;
+			photonConnector = Instantiate (PhotonConnectPrefab, postoInizialePlayer.position, Quaternion.identity) as GameObject;
+			photonConnector.GetComponent<sc_ConnectAndJoinRandom>().mainframe = this.gameObject;
 						
 		} else {
 			// Offline mode makes PhotonNetwork calls run locally, so the rest of the game keeps
@@ -110,7 +110,7 @@ public class sc_mainframe_best_lap : Photon.MonoBehaviour {
 	}
 	public void Reset(){
 		stateMachine.GetComponent<sc_state_machine_best_lap>().stato = 0;
-		Destroy(potonConnector);
+		Destroy(photonConnector);
 		playing = false;		
 		stateMachine.GetComponent<sc_state_machine_best_lap>().stato = 0;
 	}

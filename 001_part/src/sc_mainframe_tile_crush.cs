@@ -365,20 +365,20 @@ public class sc_mainframe_tile_crush : MonoBehaviour {
                 //ipotizza che altri su due non ci possano essere
                 if (colorLineaRipetizioni[j] > 1 & j < 4)    //4 limite col minus uno j 
                 {
-                    int tileAdjacentseIndex = j + 1;
-                    if (tileAdjacentseIndex < 5)
+                    int tileAdjacentIndex = j + 1;
+                    if (tileAdjacentIndex < 5)
                     {
-                        if (colorLineaRipetizioni[tileAdjacentseIndex] > 3)
+                        if (colorLineaRipetizioni[tileAdjacentIndex] > 3)
                         {
                             int randomAzioneID = Random.Range(0, 3);
                             if (randomAzioneID > 0)
                             {
                                 // Swapping only ever permutes the colours 0 to 4, so every row
                                 // holds each of them once and mat needs at least five entries.
-                                int tileAdjacentColorSave = colorLinea[tileAdjacentseIndex];
-                                colorLinea[tileAdjacentseIndex] = colorLinea[j];
+                                int tileAdjacentColorSave = colorLinea[tileAdjacentIndex];
+                                colorLinea[tileAdjacentIndex] = colorLinea[j];
                                 colorLinea[j] = tileAdjacentColorSave;
-                                colorLineaRipetizioni[tileAdjacentseIndex] = 0;
+                                colorLineaRipetizioni[tileAdjacentIndex] = 0;
                                 colorLineaRipetizioni[j] = 0;
                             }
                         }
