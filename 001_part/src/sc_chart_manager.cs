@@ -83,7 +83,7 @@ public class sc_chart_manager : MonoBehaviour {
 		
 		Vector3 nextPos = pinChart.transform.position + new Vector3( 0,-altoDiscance, deepDistance );
 		
-		for (int chx=0;chx<10;chx++) {
+		for (int chx=0;chx<chartElements.Length;chx++) {
 			
 			chartElements[chx] = Instantiate( prefabChartElement, nextPos, Quaternion.identity ) as GameObject;
 			chartElements[chx].SetActive( true );
@@ -102,7 +102,7 @@ public class sc_chart_manager : MonoBehaviour {
 	
 	void RiposizionaChart () {
 		
-		for (int chx=0;chx<10;chx++) {
+		for (int chx=0;chx<chartElements.Length;chx++) {
 			Destroy( chartElements[chx] );
 		}
 		
@@ -119,7 +119,7 @@ public class sc_chart_manager : MonoBehaviour {
 		
 		Vector3 nextPos = pinChart.transform.position + new Vector3( 0,-altoDiscance, deepDistance );
 		
-		for (int chx=0;chx<10;chx++) {
+		for (int chx=0;chx<chartElements.Length;chx++) {
 			
 			chartElements[chx].transform.position = nextPos;
 			chartElements[chx].transform.parent = pinChart.transform;

@@ -114,7 +114,7 @@ public class sc_mainframe_tile_crush : MonoBehaviour {
 
         tilePool = new GameObject[75];  //creo 15 righe da 5
 
-        for (int i = 0; i < 75; i++)
+        for (int i = 0; i < tilePool.Length; i++)
         {
             // Parked at a far position until PiazzaMattonelleLine moves them into place.
             tilePool[i] = Instantiate(prefabMattonella, new Vector3(400.0f, 400.0f, 400.0f), refRotation.rotation) as GameObject;
@@ -123,7 +123,7 @@ public class sc_mainframe_tile_crush : MonoBehaviour {
         //colonna 5 riga
         tileArray = new int[100, 5];
  
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < puntiMinusPool.Length; i++)
         {
             puntiMinusPool[i] = Instantiate(popupScrittaPuntiMinus, new Vector3(1000.0f, 1000.0f, 1000.0f), Quaternion.identity) as GameObject;
             puntiPlusPool[i] = Instantiate(popupScrittaPuntiPlus, new Vector3(1000.0f, 1000.0f, 1000.0f), Quaternion.identity) as GameObject;
@@ -420,7 +420,7 @@ public class sc_mainframe_tile_crush : MonoBehaviour {
         // Popups are reused round robin, so the 31st takes the first one even if it is still
         // showing.
         poolIdMinus++;
-        if (poolIdMinus >= 30){ poolIdMinus = 0; }
+        if (poolIdMinus >= puntiMinusPool.Length){ poolIdMinus = 0; }
 
         StartCoroutine(TileExplodeMat(mattonellaSchiacciata, mattonellaSchiacciata.renderer.sharedMaterial));
         //per mattonella explode cambi il materiale e la texture in explode per 2 seczzoni
@@ -437,7 +437,7 @@ public class sc_mainframe_tile_crush : MonoBehaviour {
         puntiPlusPool[poolIdPlus].GetComponent<sc_popup_scaleup>().PopUp();
         puntiPlusPool[poolIdPlus].audio.Play();
         poolIdPlus++;
-        if (poolIdPlus >= 30) { poolIdPlus = 0; }
+        if (poolIdPlus >= puntiPlusPool.Length) { poolIdPlus = 0; }
     }
     /// <summary>
     /// Keeps the material the tile had before the explosion and puts it back after 2 seconds.

@@ -129,14 +129,14 @@ public class sc_mainframe_tile_crush_JAM : MonoBehaviour {
 		puntiMinusPool = new GameObject[30]; 
 		puntiPlusPool = new GameObject[30]; 
 		tilePool = new GameObject[75];
-		for(int i = 0 ; i < 75 ; i++)
+		for(int i = 0 ; i < tilePool.Length ; i++)
 		{
 			tilePool[i] = Instantiate(prefabMattonella,new Vector3(400,400,400),refRotation.rotation) as GameObject;
 		}
 		// The track layout is 100 rows by 5 columns of colour ids.
 		tileArray = new int[100,5];
 
-		for(int i = 0 ; i < 30 ; i++)
+		for(int i = 0 ; i < puntiMinusPool.Length ; i++)
 		{
 			puntiMinusPool[i] = Instantiate(popupScrittaPuntiMinus,new Vector3(1000,1000,1000),Quaternion.identity) as GameObject;
 			puntiPlusPool[i] = Instantiate(popupScrittaPuntiPlus,new Vector3(1000,1000,1000),Quaternion.identity) as GameObject;
@@ -468,7 +468,7 @@ public class sc_mainframe_tile_crush_JAM : MonoBehaviour {
 		puntiMinusPool[poolIdMinus].audio.Play();
 		poolIdMinus++;
 		// Pop-ups are reused in a ring of 30; more than 30 live at once recycle the oldest.
-		if(poolIdMinus>=30){poolIdMinus = 0;}
+		if(poolIdMinus>=puntiMinusPool.Length){poolIdMinus = 0;}
 		StartCoroutine(TileExplodeMat(mattonellaSchiacciata,mattonellaSchiacciata.renderer.sharedMaterial));
 		
 	}
@@ -489,7 +489,7 @@ public class sc_mainframe_tile_crush_JAM : MonoBehaviour {
 		puntiPlusPool[poolIdPlus].GetComponent<sc_popup_scaleup>().PopUp();
 		puntiPlusPool[poolIdPlus].audio.Play();
 		poolIdPlus++;
-		if(poolIdPlus>=30){poolIdPlus = 0;}
+		if(poolIdPlus>=puntiPlusPool.Length){poolIdPlus = 0;}
 	}
 	
 	/// <summary>
