@@ -161,10 +161,8 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
 			
 			CheckIn();
 			
-	    	sc_car_broadcast[] playerOrder;
-
 	    	// Same array as playerCars, so the sort reorders playerCars itself.
-	    	playerOrder = playerCars;
+	    	sc_car_broadcast[] playerOrder = playerCars;
 
     		for (int i = 1; i < playerOrder.Length; i++)
     		{
@@ -196,9 +194,7 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
 			
 			CheckIn();
 			
-	    	sc_car_broadcast[] playerOrder;
-
-	    	playerOrder = playerCars;
+	    	sc_car_broadcast[] playerOrder = playerCars;
 
     		for (int i = 1; i < playerOrder.Length; i++)
     		{
@@ -278,9 +274,7 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
 
 		CheckIn();
 		
-	    sc_car_broadcast[] playerOrder;
-
-	    playerOrder = playerCars;
+	    sc_car_broadcast[] playerOrder = playerCars;
 
     	for (int i = 1; i < playerOrder.Length; i++)
     	{
@@ -316,9 +310,7 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
 		
 		CheckIn();
 		
-	    sc_car_broadcast[] playerOrder;
-
-	    playerOrder = playerCars;
+	    sc_car_broadcast[] playerOrder = playerCars;
 
     	for (int i = 1; i < playerOrder.Length; i++)
     	{
@@ -351,9 +343,7 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
 		
 		CheckIn();
 		
-	    sc_car_broadcast[] playerOrder;
-
-	    playerOrder = playerCars;
+	    sc_car_broadcast[] playerOrder = playerCars;
 
     	for (int i = 1; i < playerOrder.Length; i++)
     	{
@@ -460,14 +450,10 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
 		
 		CheckIn();
 		
-		sc_car_broadcast[] playerz;
-		
-		playerz = playerCars;
-		
-		for (int g=0; g<playerz.Length; g++) {
+		for (int g=0; g<playerCars.Length; g++) {
 			// Only locally owned cars transmit their data.
-			if (playerz[g].local) {
-				playerz[g].Trasmetti();
+			if (playerCars[g].local) {
+				playerCars[g].Trasmetti();
 			}
 		}
 	}
@@ -488,12 +474,8 @@ public class sc_totem_bestlap : Photon.MonoBehaviour {
 	public void PartenzaGara () {
 		CheckIn();
 		
-		sc_car_broadcast[] playerz;
-		
-		playerz = playerCars;
-		
-		for (int g=0; g<playerz.Length; g++) {
-			playerz[g].AccendiMotore();
+		for (int g=0; g<playerCars.Length; g++) {
+			playerCars[g].AccendiMotore();
 		}
 	}
 
